@@ -1,0 +1,71 @@
+using UnityEngine;
+
+/// <summary>
+/// Letterboxes or pillarboxes the camera to 16:9, also in the editor.
+/// </summary>
+[ExecuteInEditMode]
+public class CameraResolution : MonoBehaviour
+{
+    private int ScreenSizeX = 0;
+    private int ScreenSizeY = 0;
+
+    private void RescaleCamera()
+    {
+        // Recomputes only when the window size changes.
+        if (Screen.width == ScreenSizeX && Screen.height == ScreenSizeY) return;
+        float ratio = (float)16 / (float)9;
+        float screenRatio = (float)Screen.width / (float)Screen.height;
+        float freakingFloat = screenRatio / ratio;
+        var camera = GetComponent<Camera>();
+        // Below 1 the screen is narrower than 16:9, so bars go top and bottom: at 4:3 the value is
+        // 0.75 and rect.y is 0.125.
+        if (freakingFloat < 1)
+        {
+            Rect rect = camera.rect;
+            rect.width = 1f;
+            rect.height = freakingFloat;
+            rect.x = 0;
+            rect.y = (1 - freakingFloat) / 2;
+            camera.rect = rect;
+        }
+        else
+        {
+            // Wider screens get side bars: at 21:9 the value is 1.3125, so the width is about
+            // 0.762.
+            float fuckedRatio = 1 / freakingFloat;
+            Rect rect = camera.rect;
+            rect.width = fuckedRatio;
+            rect.height = 1;
+            rect.x = (1 - fuckedRatio) / 2;
+            rect.y = 0;
+            camera.rect = rect;
+        }
+        ScreenSizeX = Screen.width;
+        ScreenSizeY = Screen.height;
+    }
+
+    void OnPreCull()
+    {
+        // Clears the whole screen to black before each draw so the bars hold no leftover pixels;
+        // the rect is then restored.
+        if (Application.isEditor) return;
+        Rect wp = Camera.main.rect;
+        Rect nr = new Rect(0, 0, 1, 1);
+
+        Camera.main.rect = nr;
+        GL.Clear(true, true, Color.black); // Clear the whole screen 
+        Camera.main.rect = wp;
+
+    }
+
+    void Start()
+    {
+        RescaleCamera();
+    }
+
+    void Update()
+    {
+        RescaleCamera();
+    }
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CustomBaseBossRumbling : MonoBehaviour 
+{
+	public AudioSource source;
+
+	private void Start () 
+	{
+		if (CustomMusicLoader.baseBossRumbling != null)
+		{
+			source.clip = CustomMusicLoader.baseBossRumbling;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CustomBaseBossTailStrike : MonoBehaviour 
+{
+	public AudioSource source;
+
+	private void Start () 
+	{
+		if (CustomMusicLoader.baseBossTailStrike != null)
+		{
+			source.clip = CustomMusicLoader.baseBossTailStrike;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CustomExplosionOne : MonoBehaviour 
+{
+	public AudioSource source;
+
+	private void Start () 
+	{
+		if (CustomMusicLoader.weaponOnWallExplosion != null)
+		{
+			source.clip = CustomMusicLoader.largeExplosion;
+			source.Play ();
+		}
+	}
+}

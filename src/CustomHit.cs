@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CustomHit : MonoBehaviour 
+{
+	public AudioSource source;
+
+	private void Start () 
+	{
+		if (CustomMusicLoader.hit != null)
+		{
+			source.clip = CustomMusicLoader.hit;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Tilemaps;
+
+/// <summary>
+/// Empty class with no members or behaviour.
+/// </summary>
+public class GridColorSwitcher
+{
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class ShaftBossCleanerGun : MonoBehaviour
+{
+    int numberOfShotsCurrent = 0;
+    public float shotDelayMax;
+    public float bulletSpeed;
+    public float shotDelayCurrent = 0f;
+    public bool started;
+    public bool right;
+    public GameObject bulletGO;
+
+    private void Shoot()
+    {
+        // The right gun keeps its own rotation; the left one is forced to 180 degrees so it fires
+        // the opposite way.
+        Quaternion _rot = transform.rotation;
+        if (!right)
+        {
+            _rot = Quaternion.Euler(0f, 0f, 180);
+        }
+        GameObject bullet = Instantiate(bulletGO, transform.position, _rot);
+        // Self-guiding is turned off here so the bullet flies straight along its spawn rotation.
+        bullet.GetComponent<EnemyBulletSelfAngled>().selfGuidedAtSpawn = false;
+        bullet.GetComponent<EnemyBulletSelfAngled>().speed = bulletSpeed;
+    }
+
+    private void Update()
+    {
+        if (started)
+        {
+            shotDelayCurrent += Time.deltaTime;
+            if (shotDelayCurrent >= shotDelayMax)
+            {
+                shotDelayCurrent = 0f;
+                Shoot();
+            }
+        }
+    }
+
+}

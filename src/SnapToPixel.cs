@@ -1,0 +1,26 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class SnapToPixel : MonoBehaviour
+{
+    private PixelCamera cam;
+
+    private float d;
+
+    private void Start()
+    {
+        cam = GetComponentInChildren<PixelCamera>();
+
+        // The world size of one pixel, for example 1/16 = 0.0625.
+        d = 1f / cam.pixelsPerUnit;
+    }
+
+    void LateUpdate()
+    {
+        Vector3 pos = transform.position;
+        // Removes the remainder so the camera lands on a pixel grid. % keeps the sign, so negative
+        // positions snap toward zero.
+        Vector3 pPos = new Vector3(pos.x - (pos.x % d), pos.y - (pos.y % d), pos.z);
+        cam.transform.position = pPos;
+    }
+}
