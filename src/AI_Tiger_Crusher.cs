@@ -1,5 +1,4 @@
 using UnityEngine;
-using TMPro;
 
 /// <summary>
 /// Tank that waits, then rolls left, bobbing its hull sprite and gun, while firing shells on a

@@ -83,7 +83,7 @@ public class ChasePlayerCamera : MonoBehaviour {
 
     /// <summary>
     /// A zero speed keeps the previous changingPositionSpeed rather than stopping the move. Z is
-    /// forced to -10; _changeOnlyY is ignored.
+    /// forced to -10.
     /// </summary>
     public void SetPosition(Vector3 _pos, bool _changeOnlyY, float _speed) {
         if (_speed != 0) {
@@ -92,6 +92,8 @@ public class ChasePlayerCamera : MonoBehaviour {
 
         newPos = _pos;
         newPos.z = -10;
+        pos = newPos;
+        changeOnlyY = _changeOnlyY;
 
         changingPosition = true;
         lastPosX = newPos.x;
@@ -127,7 +129,7 @@ public class ChasePlayerCamera : MonoBehaviour {
             if (changingPosition) {
                 transform.position = Vector3.MoveTowards(transform.position, newPos, changingPositionSpeed * Time.deltaTime);
 
-                // Snap-back ends once within 0.1 units in the XY plane; lastPosX/Y are re-anchored
+                // The glide ends once within 0.1 units in the XY plane; lastPosX/Y are re-anchored
                 // so normal following resumes from the new spot.
                 if (Mathf.Abs(Vector2.Distance(transform.position, newPos)) < 0.1f) {
                     lastPosX = newPos.x;

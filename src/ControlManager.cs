@@ -591,8 +591,7 @@ public class ControlManager : MonoBehaviour
 						    if (Enum.IsDefined(typeof(KeyCode), part)) {
 							    Stop = (KeyCode)Enum.Parse (typeof(KeyCode), part);
 						    } else {
-							    // This fallback is X, while the Awake default is LeftControl.
-							    Stop = (KeyCode)Enum.Parse (typeof(KeyCode), "X");
+							    Stop = (KeyCode)Enum.Parse (typeof(KeyCode), "LeftControl");
 						    }
 					    }
 	                        break;

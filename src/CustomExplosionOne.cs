@@ -8,7 +8,7 @@ public class CustomExplosionOne : MonoBehaviour
 	{
 		if (CustomMusicLoader.weaponOnWallExplosion != null)
 		{
-			source.clip = CustomMusicLoader.largeExplosion;
+			source.clip = CustomMusicLoader.weaponOnWallExplosion;
 			source.Play ();
 		}
 	}

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Tilemaps;
 using System;
-using TMPro;
 
 /// <summary>
 /// Enemy projectile that sweeps a box ahead of itself each frame, so a fast bullet cannot tunnel

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Tilemaps;
 
 /// <summary>
 /// Empty class with no members or behaviour.

@@ -582,6 +582,7 @@ public class JoystickSetup : MonoBehaviour
     {
         keyboardMenu.SetActive(true);
         keyboardMenu.GetComponent<MenuScript>().settingsApplied = false;
+        ControlManager.controlManager.inputTypeIsKeyboardTemp = true;
         currentMenu.gameObject.SetActive(false);
         EventSystem.current.SetSelectedGameObject(null);
         EventSystem.current.SetSelectedGameObject(defaultSelectedButtonKeyboard);

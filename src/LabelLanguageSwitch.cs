@@ -8,7 +8,7 @@ public class LabelLanguageSwitch : MonoBehaviour
     void Start()
     {
         // The Russian sprite is picked only at Start; a later language change does not swap it.
-        if (ControlManager.controlManager.language == "Русский")
+        if (Languages.instance.currentLanguage == "Русский")
         {
             spRenderer.sprite = rus;
         }

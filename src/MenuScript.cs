@@ -271,6 +271,7 @@ public class MenuScript : MonoBehaviour
     {
         joystickMenu.SetActive(true);
         joystickMenu.GetComponent<JoystickSetup>().settingsApplied = false;
+        ControlManager.controlManager.inputTypeIsKeyboardTemp = false;
 
         currentMenu.gameObject.SetActive(false);
 
@@ -388,15 +389,14 @@ public class MenuScript : MonoBehaviour
 
     /// <summary>
     /// Any other action that already uses newKey is set to None with a "None" label, so one key
-    /// never drives two actions. The match is by child name, and it runs even when the capture was
-    /// cancelled.
+    /// never drives two actions. The match is by child name.
     /// </summary>
     private void CheckIfKeyAlreadyInUse(string _keyName)
     {
         // check if any button was used with this key already 
         for (int i = 0; i < currentMenu.childCount; i++)
         {
-            if (currentMenu.GetChild(i).name == "ForwardKey")
+            if (currentMenu.GetChild(i).name == "RightKey")
             {
                 if (newKey == ControlManager.controlManager.RightTemp)
                 {
@@ -404,7 +404,7 @@ public class MenuScript : MonoBehaviour
                     ControlManager.controlManager.RightTemp = KeyCode.None;
                 }
             }
-            else if (currentMenu.GetChild(i).name == "BackwardKey")
+            else if (currentMenu.GetChild(i).name == "LeftKey")
             {
                 if (newKey == ControlManager.controlManager.BackwardTemp)
                 {
@@ -468,13 +468,13 @@ public class MenuScript : MonoBehaviour
 
         yield return WaitForKey();  // will wait for the player to type the new key 
 
-        // checks if can use the key 
-        CheckIfKeyAlreadyInUse(keyName);
-
         // keyName must be one of the cases below. Any other string changes no binding, yet
         // settingsApplied is still cleared.
         if (!incorrectSettings)
         {
+            // checks if can use the key 
+            CheckIfKeyAlreadyInUse(keyName);
+
             // Setting menu's new system ---------------
             switch (keyName)
             {

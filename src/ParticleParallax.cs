@@ -38,7 +38,6 @@ public class ParticleParallax : MonoBehaviour {
                 deltaX = parallaxWidth;
                 transform.localPosition = new Vector3(24, transform.localPosition.y, 0);
             }
-            lastPos = Camera.main.transform.position;
         }
         if (moveY)
         {
@@ -50,7 +49,7 @@ public class ParticleParallax : MonoBehaviour {
                 deltaY = parallaxHeight;
                 transform.localPosition = new Vector3(transform.localPosition.x, 13.5f, 0);
             }
-            lastPos = Camera.main.transform.position;
         }
+        lastPos = Camera.main.transform.position;
     }
 }

@@ -51,9 +51,8 @@ public class PixelCamera : MonoBehaviour
         // 5.
         int zoom = Mathf.FloorToInt(Screen.height / renderHeight);
 
-        // scaleCam is applied again here on top of the render size.
-        actualHeight = renderHeight * zoom * scaleCam;
-        actualWidth = renderWidth * zoom * scaleCam;
+        actualHeight = renderHeight * zoom;
+        actualWidth = renderWidth * zoom;
 
         //set camera dimension
         Rect tempRect = cam.rect;

@@ -1,4 +1,3 @@
-using Hyperdrive;
 using UnityEngine;
 
 /// <summary>
@@ -51,10 +50,11 @@ public class PlayerShooter : MonoBehaviour
 
 
         // Runs the full switch to slot 4 first, which sets the avatar and resets the timers and
-        // recoil. The weapon and level are then overwritten from Statisctic.
+        // recoil. The weapon, its slot and the level are then overwritten from Statisctic.
         ChangeWeapon(4);
 
         weaponInHands = playerWeapon.weapons[Statisctic.weapon];
+        currentWeapon = lastWeapon = Statisctic.weapon;
         weaponLevel = Statisctic.weaponLevel;
         weaponLevelInfo.SetWeaponLevel(weaponLevel);
 

@@ -35,9 +35,9 @@ public class SoundOptions : MonoBehaviour
 
     public void ApplySettings()
     {
-		// The temporary snapshot is not refreshed here, so a later revert goes back to values from
-		// before this apply.
 		ControlManager.controlManager.SaveIni();
+        masterMixer.GetFloat("SfxVolume", out sfxVolumeDBTemp);
+        masterMixer.GetFloat("MusicVolume", out musicVolumeDBTemp);
 
 		button.interactable = false;
         settingsApplied = true;

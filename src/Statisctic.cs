@@ -1,6 +1,11 @@
 using UnityEngine;
 
 public class Statisctic : MonoBehaviour {
+    public enum Weapon
+    {
+        DefaultStick = 4
+    }
+
     public static int livesLost;
     public static int timeT;
     public static string nextLevelName;
