@@ -215,17 +215,17 @@ public static class Scenes
         Find<Button>(mainMenu, "Sound").onClick.AddListener(soundOptions.SetTempValues);
 
         // Language: cycle the names, apply loads the file and relabels.
-        GameObject language = Panel("LanguageMenu", canvas, "LanguageName", "Apply", "Back");
+        GameObject language = Panel("LanguageMenu", canvas, "Apply", "Back");
         Back(language, mainMenu);
         ChangeLanguage change = language.AddComponent<ChangeLanguage>();
-        change.buttonText = Make("Text", language.transform.Find("LanguageName"), typeof(Text)).GetComponent<Text>();
+        change.buttonText = Make("Text", Make("LanguageName", language.transform, typeof(Button)).transform, typeof(Text)).GetComponent<Text>();
         change.languagesList = new[] { "English", "Русский" };
         Find<Button>(language.transform, "LanguageName").onClick.AddListener(change.ChangeLanguageButton);
         ButtonApplyLanguage applyLanguage = language.transform.Find("Apply").gameObject.AddComponent<ButtonApplyLanguage>();
         applyLanguage.changeLanguage = change;
         applyLanguage.button = Find<Button>(language.transform, "Apply");
-        applyLanguage.backButton = Label(language.transform.Find("Back").gameObject, "Back");
-        applyLanguage.applyButton = Label(language.transform.Find("Apply").gameObject, "Apply");
+        applyLanguage.backButton = Find<ButtonNameTranslated>(language.transform, "Back");
+        applyLanguage.applyButton = Find<ButtonNameTranslated>(language.transform, "Apply");
         applyLanguage.txtChangeLanguage = Outlined("ChangeLanguage", language.transform);
         applyLanguage.txtPressForChange = Outlined("PressForChange", language.transform);
         applyLanguage.warningText = Make("Error", language.transform);
@@ -247,12 +247,12 @@ public static class Scenes
         return parent.Find(name).GetComponent<T>();
     }
 
-    // A panel with a Button (and its label) for each name.
+    // A panel with a Button and its translated label for each name.
     static GameObject Panel(string name, Transform canvas, params string[] buttons)
     {
         GameObject panel = Make(name, canvas);
         foreach (string button in buttons)
-            Make(button, panel.transform, typeof(Button));
+            Label(Make(button, panel.transform, typeof(Button)), button);
         return panel;
     }
 

@@ -234,7 +234,7 @@ namespace UnityEngine
                     copy.Add(CloneValue(item, map));
                 return copy;
             }
-            if (type.IsSerializable && !type.IsValueType && type.Namespace == null)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && type.Namespace == null)
             {
                 object copy = RuntimeHelpers.GetUninitializedObject(type);
                 foreach (FieldInfo f in Fields(type))

@@ -155,6 +155,18 @@ namespace UnityEngine.UI
             set { changed = value; }
         }
 
+        // The selected slider moves a tenth of its range per arrow key press, as the event
+        // system's navigation does.
+        void Update()
+        {
+            if (EventSystem.current == null || EventSystem.current.currentSelectedGameObject != gameObject || !interactable)
+                return;
+            if (Input.GetKeyDown(KeyCode.RightArrow))
+                Set(current + (max - min) * 0.1f);
+            if (Input.GetKeyDown(KeyCode.LeftArrow))
+                Set(current - (max - min) * 0.1f);
+        }
+
         void Set(float input)
         {
             float clamped = Mathf.Clamp(input, min, max);

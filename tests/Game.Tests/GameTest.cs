@@ -22,9 +22,8 @@ public abstract class GameTest : IDisposable
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!field.IsLiteral && !field.IsInitOnly && !type.IsGenericTypeDefinition)
                     field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-        string repoData = Path.Combine(AppContext.BaseDirectory, "../../../../../data");
         Directory.CreateDirectory(Path.Combine(dataPath, "Resources"));
-        foreach (string file in Directory.GetFiles(Path.Combine(repoData, "Resources")))
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources")))
             File.Copy(file, Path.Combine(dataPath, "Resources", Path.GetFileName(file)));
         Application.dataPath = dataPath;
         Application.quitRequested = false;
