@@ -330,7 +330,7 @@ public class AI_BOSS_TANK : MonoBehaviour
 
     void Phase2() //to firePos
     { 
-        SetTracksSpeed(10);
+        SetTracksSpeed(-10);
         //move forward
         pos.x = pos.x - Time.deltaTime * speedForward;
         if (pos.x <= firePositionX)

@@ -21,9 +21,7 @@ public class AI_FlyingBot : MonoBehaviour
     void Start()
     {
         speed += Random.Range(-speedRandomizer, speedRandomizer);
-        // The randomized value goes into velocityMaxRandomizer itself, so velocityMax is left
-        // unchanged.
-        velocityMaxRandomizer += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
+        velocityMax += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
 
         rgBody2D = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();

@@ -35,7 +35,7 @@ public class AI_FlyingBotCloser : MonoBehaviour
         health = GetComponent<Health>();
 
         speed += Random.Range(-speedRandomizer, speedRandomizer);
-        velocityMaxRandomizer += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
+        velocityMax += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
 
         rgBody2D = GetComponent<Rigidbody2D>();
         // Update and FixedUpdate stay off until OnBecameVisible turns the component back on.

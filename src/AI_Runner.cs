@@ -200,10 +200,9 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
         if (lerpIsActive)
         {
             // The flash fades as the runner moves from startXPos toward lerpExitPos, because
-            // InverseLerp gives 1 at the start and 0 at the exit. The value passed is clamped, so
-            // the >1 check below cannot pass.
+            // InverseLerp gives 1 at the start and 0 at the exit, where the flash ends.
             spriteRenderer.material.SetFloat("_FlashAmount", Mathf.InverseLerp(aiBasic.lerpExitPos.x, startXPos, transform.position.x));
-            if (Mathf.InverseLerp(aiBasic.lerpExitPos.x, startXPos, transform.position.x) > 1)
+            if (Mathf.InverseLerp(aiBasic.lerpExitPos.x, startXPos, transform.position.x) <= 0)
             {
                 spriteRenderer.material.SetFloat("_FlashAmount", 0);
                 lerpIsActive = false;

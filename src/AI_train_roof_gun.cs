@@ -75,6 +75,7 @@ public class AI_train_roof_gun : MonoBehaviour
         }
 
             GameObject obj = Instantiate(bulletPrefab, shootingPos.position, rotation);
+            obj.GetComponent<EnemyBulletThick>().speed = bulletSpeed;
     }
 
     // Update is called once per frame

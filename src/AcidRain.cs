@@ -35,13 +35,13 @@ public class AcidRain : MonoBehaviour
             delayBetweenParticlesCurrent = 0;
 
             GameObject newGo = Instantiate(acidPrefab, transform.position, transform.rotation);
-            newGo.GetComponent<FallinLiquid>().goSplash = splash;
+            newGo.GetComponent<FallInLiquid>().goSplash = splash;
             // With no parent left, this drop gets a splash that kills itself, and the emitter
             // stops for good.
             if (transform.parent == null)
             {
-                newGo.GetComponent<FallinLiquid>().goSplash = splash;
-                newGo.GetComponent<FallinLiquid>().killSplash = true;
+                newGo.GetComponent<FallInLiquid>().goSplash = splash;
+                newGo.GetComponent<FallInLiquid>().killSplash = true;
                 isDead = true;
             }
             else
@@ -51,7 +51,7 @@ public class AcidRain : MonoBehaviour
 
                     // Only the closing drop of a burst, while the emitter still has a parent, has
                     // its splash deactivated.
-                    newGo.GetComponent<FallinLiquid>().deactivateSplash = true;
+                    newGo.GetComponent<FallInLiquid>().deactivateSplash = true;
                 }
             }
         }

@@ -81,10 +81,10 @@ public class BaseBoss0 : MonoBehaviour
         {
             rumblingTimeCurrent = rumblingTimeCurrent + Time.deltaTime;
 
-            // Once the rumble ends, the camera stays at whichever shake offset it last had;
-            // originalPosition is not restored here.
+            // Once the rumble ends, the camera goes back to originalPosition, as BossTrigger does.
             if (rumblingTimeCurrent >= rumblingTimeMax)
             {
+                Camera.main.transform.position = originalPosition;
                 if (music != null)
                 {
                     music.ChangeMusicToBoss();

@@ -49,9 +49,9 @@ public class BaseBossCorpses : MonoBehaviour
             Statisctic.weaponLevel = Manager.playerWeapon.playerShooter.weaponLevel;
 
 
-            // This is checked every frame after the time runs out, so the load can be requested
-            // more than once before the scene changes.
+            // Asked for once: this component stops here.
             SceneManager.LoadSceneAsync("PointsCounter");
+            enabled = false;
         }
     }
 

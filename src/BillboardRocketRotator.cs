@@ -30,7 +30,7 @@ public class BillboardRocketRotator : MonoBehaviour
         public Transform particles315;
 
         public float angle;
-        int currentAngle;
+        int currentAngle = -1;
         int lastAngle;
         
 
@@ -63,8 +63,6 @@ public class BillboardRocketRotator : MonoBehaviour
             // eulerAngles.z is in the range 0 to 360, so the 0 sector wraps: above 337.5 or up to
             // 22.5.
             angle = trackedTransform.transform.rotation.eulerAngles.z;
-            // currentAngle starts at 0, so a rocket that begins in this sector never gets sprite0
-            // set until it leaves and comes back.
             if (angle <= 22.5f || angle > 337.5)
              {
                 currentAngle = 0;
@@ -79,14 +77,15 @@ public class BillboardRocketRotator : MonoBehaviour
              }
             else if (angle > 22.5f && angle <= 67.5)
              {
-                // This sector has no change check, so it resets the sprite and particles every
-                // frame.
                 currentAngle = 45;
+                 if (currentAngle != lastAngle)
+                 {
                  spRenderer.sprite = sprite45;
                  SetCollidersInactive();
                 particles45.gameObject.SetActive(true);
                 particlesPos.position = particles45.position;
                 particlesPos.rotation = particles45.rotation;
+                 }
              }
             else if (angle > 67.5 && angle <= 112.5)
              {

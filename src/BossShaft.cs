@@ -200,9 +200,8 @@ public class BossShaft : MonoBehaviour
                 Statisctic.timeT = (int)DebugUI.timeCurrent;
                 Statisctic.weapon = Manager.playerWeapon.playerShooter.currentWeapon;
                 Statisctic.weaponLevel = Manager.playerWeapon.playerShooter.weaponLevel;
-                // Keeps reloading every frame past the limit, since startEndScreen is never
-                // cleared.
                 SceneManager.LoadSceneAsync("PointsCounter", LoadSceneMode.Single);
+                startEndScreen = false;
             }
         }
 

@@ -22,16 +22,13 @@ public class BossShaftBulletRotRoof : MonoBehaviour
     public void DestroyAll()
     {
         // GetComponentsInChildren includes this object itself, so its own position gets an effect
-        // too, and another is spawned below.
+        // too.
         var transforms = GetComponentsInChildren<Transform>();
 
         foreach (var transform in transforms) {
             Instantiate(go, transform.position, Quaternion.identity);
         }
-        // Destroy takes effect at the end of the frame, so the transform can still be read
-        // afterwards.
         Destroy(gameObject);
-        Instantiate(go, transform.position, Quaternion.identity);
     }
 
     public void StartAll() {
@@ -56,6 +53,7 @@ public class BossShaftBulletRotRoof : MonoBehaviour
         if (health.health <= 0)
         {
             DestroyAll();
+            return;
         }
 
         if (starting)

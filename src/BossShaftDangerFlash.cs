@@ -49,6 +49,7 @@ public class BossShaftDangerFlash : MonoBehaviour
     public void Stop() {
         stripes.SetActive(false);
         play = false;
+        starting = false;
         stopping = true;
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BOSS_1_Gun_pointer : MonoBehaviour
+public class Boss_1_gun_pointer : MonoBehaviour
 {
     public float min;
     public float max;

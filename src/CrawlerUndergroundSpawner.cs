@@ -60,8 +60,7 @@ public class CrawlerUndergroundSpawner : MonoBehaviour
 
 	private void SpawnRight()
 	{
-		// The spawned enemy takes this spawner's rotation, not the rotation of spawnPosRight.
-		Instantiate (spawningEnemyGORight, spawnPosRight.position, transform.rotation);
+		Instantiate (spawningEnemyGORight, spawnPosRight.position, spawnPosRight.rotation);
 	}
 
 	private void Update()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Falling liquid drop that hurts the player on contact and disposes of it after dropping height
 /// units.
 /// </summary>
-public class FallinLiquid : MonoBehaviour
+public class FallInLiquid : MonoBehaviour
 {
     public bool killSplash;
     public bool deactivateSplash;

@@ -88,6 +88,7 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
         //references to components
         anim = GetComponent<Animator>();
         health = transform.GetComponent<Health>();
+        healthLastFrame = health.health;
         spriteRenderer = GetComponent<SpriteRenderer>();
         aiBasic = transform.GetComponent<AI_basic>();
         // Must run after the animator is fetched; attack duration is read from the jump clip's
@@ -164,6 +165,7 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
         anim.SetBool("Attacking", false);
         afterJumpRun = true;
         afterJumpRunTime = 0f;
+        attackAnimationLenghtCurrent = 0f;
     }
 
     //checks if there is an obstacle in the way
@@ -458,8 +460,7 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
             return;
         }
 
-        // Any health change since last frame aggroes the hound; healthLastFrame starts at 0, so it
-        // also aggroes on the first active frame.
+        // Any health change since last frame aggroes the hound.
         if (healthLastFrame != health.health)
         {
             //if changed health set aggred

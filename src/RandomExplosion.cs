@@ -148,6 +148,7 @@ public class RandomExplosion : MonoBehaviour, IDeathExplosion
                 if(startAfterTime)
                 {
                     CommandToDestroy();
+                    startAfterTime = false;
                 }
 
                 if (objectToDestroy != null)

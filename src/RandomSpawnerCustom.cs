@@ -27,6 +27,7 @@ public class RandomSpawnerCustom : MonoBehaviour
         // The first delay may fall below spawnDelayMinLeft; later delays only add a non-negative
         // random amount.
         spawnDelayCurrentMaxLeft = spawnDelayMinLeft + Random.Range(-randomAdditionalDelayRangeLeft, randomAdditionalDelayRangeLeft);       
+        numberOfEnemiesToSpawnCurrentLeft = numberOfEnemiesToSpawnMinLeft + Random.Range(0, randomAdditionalEnemiesLeft);
         // Stays disabled until first seen by a camera, so Update never runs before then.
         enabled = false;
     }
@@ -59,8 +60,6 @@ public class RandomSpawnerCustom : MonoBehaviour
         spawnDelayCurrentLeft += Time.deltaTime;
         if (spawnDelayCurrentLeft > spawnDelayCurrentMaxLeft)
         {
-            // The first pack uses numberOfEnemiesToSpawnCurrentLeft before it is ever set, so it
-            // spawns zero enemies.
             StartCoroutine(SpawnLeft(numberOfEnemiesToSpawnCurrentLeft));
             spawnDelayCurrentLeft = 0;
             spawnDelayCurrentMaxLeft = spawnDelayMinLeft + Random.Range(0, randomAdditionalDelayRangeLeft);

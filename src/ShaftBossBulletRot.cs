@@ -70,11 +70,11 @@ public class ShaftBossBulletRot : MonoBehaviour
             {
                 DestroyAll();
                 Destroy(gameObject);
+                return;
             }
 
             if (transform.position.y <= yDestroyPos)
             {
-                DestroyAll();
                 health.health = 0;
             }
 

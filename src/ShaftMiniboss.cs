@@ -116,8 +116,8 @@ public class ShaftMiniboss : MonoBehaviour
 
     void Phase1()
     {
-        // CheckHealth already advanced currentPhase and cleared hazards, so the rest of this
-        // method still runs once more this frame under the old phase.
+        // CheckHealth already advanced currentPhase and cleared hazards, so nothing more of this
+        // phase runs.
         if (CheckHealth(healthStage1))
         {
             Instantiate(explosion, transform.position, transform.rotation);
@@ -125,6 +125,7 @@ public class ShaftMiniboss : MonoBehaviour
             lasers[0].gameObject.SetActive(false);
             lasers[1].gameObject.SetActive(false);
             lasers[2].gameObject.SetActive(false);
+            return;
         }
 
         if(!phase1Active)
@@ -195,6 +196,7 @@ public class ShaftMiniboss : MonoBehaviour
             lasers[0].gameObject.SetActive(false);
             lasers[1].gameObject.SetActive(false);
             lasers[2].gameObject.SetActive(false);
+            return;
         }
         if (!phase4Active)
         {

@@ -48,8 +48,7 @@ public class ShaftMinibossPlasmaBallChild : MonoBehaviour
         if (fullStop) { }
         else if(finishing)
         {
-            // pos.y is never read from the transform on this path, so the return starts from the
-            // last y written while moving out, which is 0 if the part never moved.
+            pos = transform.position;
             pos.x = parentTrans.position.x;
             if(up)
             {

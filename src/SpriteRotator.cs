@@ -31,15 +31,14 @@ public class SpriteRotator : MonoBehaviour {
 	
     public void RotateToPlayer(float _angle)
     {
-        // Angles are shifted by 180, not 360, so -90 picks the 90 sprite and 370 picks the 190
-        // range.
+        // Angles are wrapped into 0 to 360, so -90 picks the 270 sprite.
         if(_angle <0)
         {
-            _angle += 180;
+            _angle += 360;
         }
         if (_angle > 360)
         {
-            _angle -= 180;
+            _angle -= 360;
         }
         // Each sprite covers its angle plus or minus 11.25, so 40 falls in 33.75 to 56.25 and
         // selects r45. An angle exactly on a boundary, such as 33.75, matches no branch and keeps

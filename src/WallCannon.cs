@@ -121,9 +121,7 @@ public class WallCannon : MonoBehaviour
 
         if (shootingTimeCurrent1 >= shootingTimeMax1)
         {
-            // Muzzle 1's timer drives anim2 and muzzle 2's timer drives anim1, because of how the
-            // bool is passed.
-            Shoot(shootingPos1.position, false);
+            Shoot(shootingPos1.position, true);
             shootingTimeCurrent1 = 0;
         }
 
@@ -131,7 +129,7 @@ public class WallCannon : MonoBehaviour
 
         if (shootingTimeCurrent2 >= shootingTimeMax2)
         {
-            Shoot(shootingPos2.position, true);
+            Shoot(shootingPos2.position, false);
             shootingTimeCurrent2 = 0;
         }
     }
