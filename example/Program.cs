@@ -1,5 +1,5 @@
 // The start: plays the host's part (the scene files and the editor's wiring) and reads one typed
-// command a line: key NAME [frames], wait FRAMES, click OBJECTNAME, look, quit.
+// command a line: key NAME[+NAME] [frames], wait FRAMES, click OBJECTNAME, look, quit.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -43,7 +43,7 @@ public static class Program
                 case "quit":
                     return;
                 default:
-                    Console.WriteLine("Commands: key NAME [frames], wait FRAMES, click OBJECTNAME, look, quit");
+                    Console.WriteLine("Commands: key NAME[+NAME] [frames], wait FRAMES, click OBJECTNAME, look, quit");
                     break;
             }
         }
@@ -63,9 +63,12 @@ public static class Program
             Console.WriteLine("Unknown key " + name);
             return;
         }
-        Input.SetKey(name, true);
+        // Keys joined by + are held together, e.g. W+L to fire upwards.
+        foreach (string key in name.Split('+'))
+            Input.SetKey(key, true);
         Host.Step(frames);
-        Input.SetKey(name, false);
+        foreach (string key in name.Split('+'))
+            Input.SetKey(key, false);
         Host.Step();
     }
 
@@ -73,7 +76,8 @@ public static class Program
     {
         try
         {
-            Input.ToKeyCode(name);
+            foreach (string key in name.Split('+'))
+                Input.ToKeyCode(key);
             return true;
         }
         catch (ArgumentException)
@@ -91,17 +95,28 @@ public static class Program
                 continue;
             Text text = go.GetComponent<Text>();
             Selectable selectable = go.GetComponent<Selectable>();
-            if (text != null && text.text != "" && text.color.a > 0f)
+            // An outline copy repeats its parent's text, so only the parent is printed.
+            Text outlined = go.transform.parent != null ? go.transform.parent.GetComponent<Text>() : null;
+            if (text != null && text.text != "" && text.color.a > 0f && (outlined == null || outlined.text != text.text))
                 Console.WriteLine("  " + Path(go.transform) + ": " + text.text);
             else if (selectable is Slider slider)
                 Console.WriteLine("  " + Path(go.transform) + ": " + slider.value.ToString("0.00"));
         }
         if (Manager.player != null)
         {
-            Vector3 p = Manager.player.transform.position;
-            Console.WriteLine("Player at (" + p.x.ToString("0.0") + ", " + p.y.ToString("0.0") + "), health " + Manager.player.GetComponent<Health>().health
+            Console.WriteLine("Player at " + At(Manager.player.transform) + ", health " + Manager.player.GetComponent<Health>().health
                 + ", weapon " + Manager.playerWeapon.playerShooter.weaponInHands.weaponName);
+            // The rest of what the camera shows: enemies, boxes, pickups, shots.
+            Console.WriteLine("Camera at " + At(Camera.main.transform));
+            foreach (Renderer seen in UnityEngine.Object.FindObjectsOfType<Renderer>())
+                if (seen.isVisible && seen.enabled && seen.transform.root.gameObject != Manager.player)
+                    Console.WriteLine("  in view: " + seen.name + " at " + At(seen.transform));
         }
+    }
+
+    static string At(Transform t)
+    {
+        return "(" + t.position.x.ToString("0.0") + ", " + t.position.y.ToString("0.0") + ")";
     }
 
     static string Path(Transform t)

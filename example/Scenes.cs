@@ -6,11 +6,19 @@ using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
         Host.sceneBuilders["Start"] = Start;
+        Host.sceneBuilders["Level_Forest"] = LevelForest;
+        Host.sceneBuilders["GameOver"] = GameOverScreen;
+        LayerMask.SetLayerName(GroundLayer, "Ground");
+        LayerMask.SetLayerName(PlayerLayer, "Player");
+        LayerMask.SetLayerName(13, "PickUpRising");
+        LayerMask.SetLayerName(14, "PickUp");
+        LayerMask.SetLayerName(MiscLayer, "Misc");
+        LayerMask.SetLayerName(EnemyLayer, "Enemy");
     }
 
     // The one helper: an object under parent with the given components.
@@ -30,6 +38,7 @@ public static class Scenes
         control.masterMixer = new AudioMixer("SfxVolume", "MusicVolume");
         Make("Languages", null, typeof(Languages));
         Make("CustomMusicLoader", null, typeof(CustomMusicLoader));
+        Make("Statistic", null, typeof(Statisctic));
         GameObject music = Make("Music", null, typeof(AudioSource), typeof(MusicController));
         music.GetComponent<MusicController>().source = music.GetComponent<AudioSource>();
         music.GetComponent<MusicController>().levelNumber = -1;

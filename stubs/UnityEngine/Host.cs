@@ -21,6 +21,8 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static string pendingScene;
         static AsyncOperation pendingOperation;
+        // LoadSceneAsync requests in the order made, with the frame each was made in.
+        static readonly List<Tuple<string, AsyncOperation, int>> asyncLoads = new List<Tuple<string, AsyncOperation, int>>();
         static float fixedAccumulator;
         static bool building;
 
@@ -55,6 +57,7 @@ namespace UnityEngine
             sceneBuilders.Clear();
             resources.Clear();
             pendingScene = null;
+            asyncLoads.Clear();
             fixedAccumulator = 0f;
             Time.Reset();
             Input.Reset();
@@ -89,14 +92,7 @@ namespace UnityEngine
         {
             Time.Advance(FrameTime);
             Input.BeginFrame();
-            foreach (MonoBehaviour b in Live(false))
-            {
-                if (!b.started && IsLive(b))
-                {
-                    b.started = true;
-                    Message(b, "Start", null);
-                }
-            }
+            StartNew();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0f)
             {
@@ -121,6 +117,8 @@ namespace UnityEngine
                 }
             }
             RunCoroutines(Phase.Update);
+            // As in Unity, what was made during Update starts before LateUpdate and the render.
+            StartNew();
             Send("LateUpdate");
             Renderer.UpdateVisibility();
             Event.current = Input.FrameEvent();
@@ -134,8 +132,26 @@ namespace UnityEngine
                     DestroyNow(d.Key);
                 }
             }
+            if (pendingScene == null && asyncLoads.Count > 0 && asyncLoads[0].Item3 < Time.frameCount)
+            {
+                pendingScene = asyncLoads[0].Item1;
+                pendingOperation = asyncLoads[0].Item2;
+                asyncLoads.RemoveAt(0);
+            }
             if (pendingScene != null)
                 LoadPendingScene();
+        }
+
+        static void StartNew()
+        {
+            foreach (MonoBehaviour b in Live(false))
+            {
+                if (!b.started && IsLive(b))
+                {
+                    b.started = true;
+                    Message(b, "Start", null);
+                }
+            }
         }
 
         static List<MonoBehaviour> Live(bool startedOnly)
@@ -315,6 +331,15 @@ namespace UnityEngine
             pendingScene = name;
             pendingOperation = new AsyncOperation();
             return pendingOperation;
+        }
+
+        // As in Unity, an asynchronous load is never done in the frame that asked for it, and each
+        // call is a load of its own: they are done one a frame, in order, from the next frame on.
+        internal static AsyncOperation RequestSceneAsync(string name)
+        {
+            AsyncOperation operation = new AsyncOperation();
+            asyncLoads.Add(Tuple.Create(name, operation, Time.frameCount));
+            return operation;
         }
 
         static void LoadPendingScene()

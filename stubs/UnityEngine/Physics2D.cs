@@ -340,7 +340,8 @@ namespace UnityEngine
             bool dynamic = body.bodyType == RigidbodyType2D.Dynamic;
             Vector2 v = body.velocity;
             if (dynamic)
-                v += gravity * (body.gravityScale * dt);
+                v += gravity * (body.gravityScale * dt) + body.force * (dt / body.Mass);
+            body.force = Vector2.zero;
             if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) != 0)
                 v.x = 0f;
             if ((body.constraints & RigidbodyConstraints2D.FreezePositionY) != 0)

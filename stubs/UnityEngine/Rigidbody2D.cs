@@ -38,6 +38,9 @@ namespace UnityEngine
         public RigidbodyType2D bodyType;
         public bool simulated = true;
 
+        // Force-mode forces added since the last fixed step; Physics2D.Step applies and clears them.
+        internal Vector2 force;
+
         public bool isKinematic
         {
             get { return bodyType == RigidbodyType2D.Kinematic; }
@@ -49,7 +52,7 @@ namespace UnityEngine
             get { return transform.position; }
         }
 
-        float Mass
+        internal float Mass
         {
             get { return Math.Max(mass, 0.0001f); }
         }
@@ -59,8 +62,10 @@ namespace UnityEngine
         {
             if (bodyType != RigidbodyType2D.Dynamic)
                 return;
-            float scale = mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f;
-            velocity += force * (scale / Mass);
+            if (mode == ForceMode2D.Force)
+                this.force += force;
+            else
+                velocity += force / Mass;
         }
 
         // The inertia is that of a solid box the size of the body's first collider.

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: scene loading. A load happens at the end of the frame: every
-// object not kept by DontDestroyOnLoad is destroyed and the builder the host registered for the
-// scene's name (Host.sceneBuilders) creates it.
+// Stand-in for the Unity engine: scene loading. A load happens at the end of the frame (for
+// LoadSceneAsync, of the next frame, one load per call): every object not kept by
+// DontDestroyOnLoad is destroyed and the builder the host registered for the scene's name
+// (Host.sceneBuilders) creates it.
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
@@ -30,7 +31,7 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            return Host.RequestScene(sceneName);
+            return Host.RequestSceneAsync(sceneName);
         }
     }
 }

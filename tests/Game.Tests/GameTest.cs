@@ -36,6 +36,24 @@ public abstract class GameTest : IDisposable
         Directory.Delete(dataPath, true);
     }
 
+    // A player for the enemies to find (tag "Player", a body that does not fall, Health and the
+    // HealthChild that bullets hit) and the main camera looking at it; call inside Host.Build.
+    protected static Health Player(Vector3 position, int health = 100)
+    {
+        GameObject player = Scenes.Make("Player", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Health), typeof(HealthChild));
+        player.tag = "Player";
+        player.transform.position = position;
+        player.GetComponent<Rigidbody2D>().gravityScale = 0f;
+        player.GetComponent<Health>().health = player.GetComponent<Health>().healthMax = health;
+        player.GetComponent<HealthChild>().health = player.GetComponent<Health>();
+        Manager.player = player;
+        GameObject camera = Scenes.Make("Camera", null, typeof(Camera));
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(position.x, position.y, -10f);
+        camera.GetComponent<Camera>().orthographicSize = 5f;
+        return player.GetComponent<Health>();
+    }
+
     protected static void Load(string scene, int frames = 2)
     {
         SceneManager.LoadScene(scene);
