@@ -58,6 +58,7 @@ public static partial class Scenes
         controller.speed = 5f;
         controller.jumpVelocity = 10f;
         controller.gameOverDelay = 2f;
+        controller.touchDamage = 10;
         controller.groundDetector = feet.GetComponent<GroundDetector>();
         controller.playerShooter = shooterObject.GetComponent<PlayerShooter>();
         controller.deadPlayer = Host.MakePrefab(dead);

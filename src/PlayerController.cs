@@ -3,13 +3,15 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Runs, jumps, crouches and turns the player from the ControlManager keys, hands touched
-/// Interactors and pickups their due, and ends the level in "GameOver" when Health reaches 0.
+/// Interactors and pickups their due, takes touchDamage from touching an enemy or what is tagged
+/// "DamageToPlayer", and ends the level in "GameOver" when Health reaches 0.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
     public float speed;
     public float jumpVelocity;
     public float gameOverDelay;
+    public int touchDamage;
 
     public GroundDetector groundDetector;
     public PlayerShooter playerShooter;
@@ -124,8 +126,23 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        Touch(collision.collider);
+    }
+
+    void Touch(Collider2D other)
+    {
+        if ((other.CompareTag("Enemy") || other.CompareTag("DamageToPlayer")) && !isDead)
+        {
+            health.Damage(touchDamage);
+        }
+    }
+
     void OnTriggerEnter2D(Collider2D other)
     {
+        Touch(other);
+
         Interactor interactor = other.GetComponent<Interactor>();
         if (interactor != null)
         {

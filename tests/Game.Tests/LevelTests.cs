@@ -188,6 +188,19 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
+    public void TouchingWhatIsTaggedDamageToPlayerHurtsThePlayer()
+    {
+        StartLevel();
+        GameObject laser = Scenes.Make("Laser", null, typeof(BoxCollider2D));
+        laser.tag = "DamageToPlayer";
+        laser.GetComponent<BoxCollider2D>().isTrigger = true;
+        laser.transform.position = Hero.position;
+        Host.Step(5);
+        Assert.Equal(0, Manager.player.GetComponent<Health>().health);
+        Assert.True(Until(() => SceneManager.GetActiveScene().name == "GameOver", 130));
+    }
+
+    [Fact]
     public void J12_KilledPlayerLeavesACorpseThenGameOverEndsAtTheStart()
     {
         StartLevel();
