@@ -129,7 +129,8 @@ public class StartScreenTests : GameTest
         GameObject.Find("SoundMenu/SfxSlider").GetComponent<Slider>().value = 0.5f;
         control.masterMixer.GetFloat("SfxVolume", out float sfx);
         Assert.Equal(-6.02f, sfx, 2);
-        Assert.True(GameObject.Find("SoundMenu/Apply").GetComponent<Button>().interactable || Step());
+        Host.Step();
+        Assert.True(GameObject.Find("SoundMenu/Apply").GetComponent<Button>().interactable);
         Click("SoundMenu/Apply");
         Assert.Contains("sfxVolume=-6.0", Ini);
 
@@ -144,12 +145,6 @@ public class StartScreenTests : GameTest
         control.masterMixer.GetFloat("MusicVolume", out float music);
         Assert.Equal(-6f, music);
         Assert.Equal(0.501f, GameObject.Find("SoundMenu/MusicSlider").GetComponent<Slider>().value, 3);
-    }
-
-    static bool Step()
-    {
-        Host.Step();
-        return true;
     }
 
     [Fact]
