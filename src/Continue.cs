@@ -14,8 +14,9 @@ public class Continue : MonoBehaviour {
     }
 
     public void Retry() {
-        // Retrying resets the weapon value to 4 before the reload.
+        // Retrying resets the weapon value to 4, at level 1, before the reload.
         Statisctic.weapon = 4;
+        Statisctic.weaponLevel = 1;
         loadingScreen.SetActive(true);
         StartCoroutine(AsyncLoad(Manager.levelName));
     }

@@ -359,17 +359,22 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void RetryReloadsTheLevelThatNullStatisticNamed()
+    public void RetryReloadsTheLevelThatNullStatisticNamedWithALevelOneStick()
     {
-        StartLevel();
-        Assert.Equal("Level_Forest", Manager.levelName);
-        Load("GameOver");
+        Load("Start");
         Statisctic.weapon = 3;
+        Statisctic.weaponLevel = 2;
+        Click("MainMenu/Start");
+        Host.Step(3);
+        Assert.Equal("Level_Forest", Manager.levelName);
+        Assert.Equal(2, Shooter.weaponLevel);
+        EnemyShot(3f, 10);
+        Assert.True(Until(() => SceneManager.GetActiveScene().name == "GameOver", 200));
         Click("Continue");
-        Host.Step();
+        Host.Step(3);
         Assert.Equal("Level_Forest", SceneManager.GetActiveScene().name);
-        Assert.NotNull(Manager.player);
-        Assert.Equal(4, Statisctic.weapon);
+        Assert.Equal(4, Shooter.currentWeapon);
+        Assert.Equal(1, Shooter.weaponLevel);
     }
 
     [Fact]
