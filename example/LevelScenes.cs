@@ -21,6 +21,9 @@ public static partial class Scenes
         globalAudio.source = globalAudio.GetComponent<AudioSource>();
         globalAudio.number = 1;
         Make("ActionQueue", null, typeof(ActionQueue));
+        MusicController music = Make("Music", null, typeof(AudioSource), typeof(MusicController)).GetComponent<MusicController>();
+        music.source = music.GetComponent<AudioSource>();
+        music.levelNumber = 1;
 
         GameObject floor = Make("Floor", null, typeof(BoxCollider2D));
         floor.layer = GroundLayer;

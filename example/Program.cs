@@ -101,11 +101,13 @@ public static class Program
                 Console.WriteLine("  " + Path(go.transform) + ": " + text.text);
             else if (selectable is Slider slider)
                 Console.WriteLine("  " + Path(go.transform) + ": " + slider.value.ToString("0.00"));
+            else if (selectable is Toggle toggle)
+                Console.WriteLine("  " + Path(go.transform) + ": " + (toggle.isOn ? "on" : "off"));
         }
         if (Manager.player != null)
         {
             Console.WriteLine("Player at " + At(Manager.player.transform) + ", health " + Manager.player.GetComponent<Health>().health
-                + ", weapon " + Manager.playerWeapon.playerShooter.weaponInHands.weaponName);
+                + ", weapon " + Manager.playerWeapon?.playerShooter?.weaponInHands?.weaponName);
             // The rest of what the camera shows: enemies, boxes, pickups, shots.
             Console.WriteLine("Camera at " + At(Camera.main.transform));
             foreach (Renderer seen in UnityEngine.Object.FindObjectsOfType<Renderer>())

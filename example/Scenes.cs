@@ -8,8 +8,12 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+    // The mixer is one asset that every build of "Start" shares.
+    static AudioMixer masterMixer;
+
     public static void Register()
     {
+        masterMixer = new AudioMixer("SfxVolume", "MusicVolume");
         Host.sceneBuilders["Start"] = Start;
         Host.sceneBuilders["Level_Forest"] = LevelForest;
         Host.sceneBuilders["GameOver"] = GameOverScreen;
@@ -35,7 +39,7 @@ public static partial class Scenes
     {
         Make("EventSystem", null, typeof(EventSystem));
         ControlManager control = Make("ControlManager", null, typeof(ControlManager)).GetComponent<ControlManager>();
-        control.masterMixer = new AudioMixer("SfxVolume", "MusicVolume");
+        control.masterMixer = masterMixer;
         Make("Languages", null, typeof(Languages));
         Make("CustomMusicLoader", null, typeof(CustomMusicLoader));
         Make("Statistic", null, typeof(Statisctic));

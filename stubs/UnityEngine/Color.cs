@@ -18,6 +18,11 @@ namespace UnityEngine
             this.a = a;
         }
 
+        public override string ToString()
+        {
+            return FormattableString.Invariant($"({r:0.0}, {g:0.0}, {b:0.0}, {a:0.0})");
+        }
+
         public static Color black => new Color(0f, 0f, 0f, 1f);
 
         public bool Equals(Color other) => r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);

@@ -17,6 +17,19 @@ namespace UnityEngine.Events
             listeners.Clear();
         }
 
+        // A listener that throws is logged, and the rest still run.
+        internal static void Run(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
         // A cloned component (Instantiate) gets its own event with the same listeners, the way
         // Unity copies the calls set in the inspector.
         internal UnityEventBase Copy()
@@ -42,7 +55,7 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
-                call();
+                Run(() => call());
         }
     }
 
@@ -61,7 +74,7 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in listeners.ToArray())
-                call(arg0);
+                Run(() => call(arg0));
         }
     }
 }

@@ -294,13 +294,13 @@ namespace UnityEngine
                     all.AddRange(child.gameObject.components);
                 foreach (Component c in all)
                     EndComponent(c);
-                go.transform.SetParent(null, true);
                 foreach (Transform child in tree)
                 {
                     child.gameObject.destroyed = true;
                     foreach (Component c in child.gameObject.components)
                         c.destroyed = true;
                 }
+                go.transform.SetParent(null, true);
             }
             else if (obj is Component c)
             {

@@ -14,6 +14,11 @@ namespace UnityEngine
             this.y = y;
         }
 
+        public override string ToString()
+        {
+            return FormattableString.Invariant($"({x:0.0}, {y:0.0})");
+        }
+
         public static Vector2 zero => new Vector2(0f, 0f);
         public static Vector2 up => new Vector2(0f, 1f);
         public static Vector2 down => new Vector2(0f, -1f);

@@ -16,6 +16,11 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public override string ToString()
+        {
+            return FormattableString.Invariant($"({x:0.0}, {y:0.0}, {z:0.0})");
+        }
+
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);

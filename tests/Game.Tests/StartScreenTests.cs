@@ -148,6 +148,31 @@ public class StartScreenTests : GameTest
     }
 
     [Fact]
+    public void BackFromTheLevelTheSoundMenuShowsTheSavedVolumeAndTheArrowKeysMoveIt()
+    {
+        Load("Start");
+        Click("Sound");
+        GameObject.Find("SoundMenu/SfxSlider").GetComponent<Slider>().value = 0.5f;
+        Host.Step();
+        Click("SoundMenu/Apply");
+        Click("SoundMenu/Back");
+        Click("MainMenu/Start");
+        Host.Step(3);
+        Press("Escape");
+        Click("PauseMenu/Exit");
+        Host.Step(3);
+        Assert.Equal("Start", SceneManager.GetActiveScene().name);
+
+        Click("Sound");
+        Click("SoundMenu/SfxSlider");
+        Assert.Equal(0.5f, GameObject.Find("SoundMenu/SfxSlider").GetComponent<Slider>().value, 3);
+        Press("LeftArrow");
+        Assert.Equal(0.4f, GameObject.Find("SoundMenu/SfxSlider").GetComponent<Slider>().value, 3);
+        Click("SoundMenu/Apply");
+        Assert.Contains("sfxVolume=-7.9", Ini);
+    }
+
+    [Fact]
     public void LanguageIsAppliedSavedAndLoadedAtTheNextStart()
     {
         Load("Start");
