@@ -107,7 +107,7 @@ public static class Program
         if (Manager.player != null)
         {
             Console.WriteLine("Player at " + At(Manager.player.transform) + ", health " + Manager.player.GetComponent<Health>().health
-                + ", weapon " + Manager.playerWeapon?.playerShooter?.weaponInHands?.weaponName);
+                + ", weapon " + Manager.playerWeapon?.playerShooter?.weaponInHands?.weaponName + " level " + Manager.playerWeapon?.playerShooter?.weaponLevel);
             // The rest of what the camera shows: enemies, boxes, pickups, shots.
             Console.WriteLine("Camera at " + At(Camera.main.transform));
             foreach (Renderer seen in UnityEngine.Object.FindObjectsOfType<Renderer>())

@@ -62,6 +62,7 @@ public class AI_BOSS_1 : MonoBehaviour
         looseAnim = true;
         animationTimeCurrent = 0;
         RedGlassOn();
+        pain.SetActive(false);
         looseComponent.SetActive(true);
 
     }

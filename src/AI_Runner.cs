@@ -158,11 +158,12 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
             if (dirX > 0)
             {
                 // Which side counts as past the markers depends on dirX; the sorting change and
-                // the damage switch are checked separately, so each can happen first.
+                // the damage switch are checked separately, so each can happen first, and spawning
+                // ends only once the runner can be hit.
                 if (transform.position.x > aiBasic.changeLayerPos.x)
                 {
                     spriteRenderer.sortingOrder = normalSpriteLayer;
-                    aiBasic.spawningInProgress = false;
+                    aiBasic.spawningInProgress = gameObject.layer != 16;
 
                     if (fire1 != null && fire2 != null)
                     {
@@ -181,7 +182,7 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
                 if (transform.position.x < aiBasic.changeLayerPos.x)
                 {
                     spriteRenderer.sortingOrder = normalSpriteLayer;
-                    aiBasic.spawningInProgress = false;
+                    aiBasic.spawningInProgress = gameObject.layer != 16;
 
                     if (fire1 != null && fire2 != null)
                     {

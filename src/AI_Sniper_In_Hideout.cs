@@ -187,6 +187,7 @@ public class AI_Sniper_In_Hideout : MonoBehaviour
     {
         // Nothing, not even the deferred layer change, happens until AI_basic reports aggro.
         if (!ai_basic.aggred) { return; }
+        if (Manager.GetPauseState()) { return; }
         if(needChangeLayerToVisible)
         {
             needChangeLayerToVisible = false;

@@ -39,12 +39,12 @@ public class ChangeLanguage : MonoBehaviour {
 
     private void OnEnable()
     {
-        // Reopening the menu discards an unapplied choice, though currentLanguage keeps the index
-        // that was cycled to.
+        // Reopening the menu discards an unapplied choice and shows the active language again.
         changed = false;
 
         if (loaded)
         {
+            currentLanguage = SelectLanguageNumber();
             buttonText.text = languagesList[currentLanguage];
         }
     }

@@ -440,8 +440,8 @@ public class ControlManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies each known key=value line. Lines with an unknown key are ignored, and a missing file
-	/// leaves the Awake defaults in place. A line with a known key but no '=' throws at parts[1].
+	/// Applies each known key=value line. Lines with an unknown key or no '=' are ignored, and a
+	/// missing file leaves the Awake defaults in place.
 	/// </summary>
 	public void LoadIni(
 		)
@@ -458,6 +458,7 @@ public class ControlManager : MonoBehaviour
 		{
 			// Split cuts at every '=', so any text after a second '=' is dropped.
 			string[] parts = t_line.Split('=');
+			if (parts.Length < 2) continue;
 
 			string option = parts[0];
 

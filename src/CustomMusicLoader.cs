@@ -63,7 +63,7 @@ public class CustomMusicLoader : MonoBehaviour
         url = "file://" + Application.dataPath + "/Music/Sfx/BossBase/HeavyStep.ogg";
         StartCoroutine(DownloadAndPlayHeavyStep(url));
 
-        url = "file://" + Application.dataPath + "/Music/Sfx/BossShaft/FireRoof.ogg";
+        url = "file://" + Application.dataPath + "/Music/Sfx/BossShaft/FireCornerGun.ogg";
         StartCoroutine(DownloadAndPlayBossShaftFireCornerGun(url));
 
         url = "file://" + Application.dataPath + "/Music/Sfx/BossShaft/FireRoof.ogg";

@@ -41,11 +41,10 @@ public class GlobalAudio : MonoBehaviour
     private void Update()
     {
         counter += Time.deltaTime;
-        // Wrapping at 5 s keeps the float small; right after a wrap a request can be dropped even
-        // if it is late.
+        // Held at 5 s to keep the float small; a late request is never dropped.
         if (counter >= 5f)
         {
-            counter = 0;
+            counter = 5f;
         }
     }
 }

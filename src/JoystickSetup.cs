@@ -343,10 +343,8 @@ public class JoystickSetup : MonoBehaviour
                 buttonText.text = lastButtonText;
                 waitingForKey = false;
             }
-
-            // A capture and its cancel can happen on the same frame; a joystick press then still
-            // gets bound.
-            if (ListenForJoystickButton())
+            // A cancel on the same frame as a joystick press binds nothing.
+            else if (ListenForJoystickButton())
             {
                 GetJostickButton(buttonListeningName);
             }
@@ -359,10 +357,12 @@ public class JoystickSetup : MonoBehaviour
                 buttonText.text = lastButtonText;
                 waitingForAxis = false;
             }
-
-            // Runs every frame while waiting; any axis that moved away from its snapshot value is
-            // bound.
-            BindAxes(buttonListeningName);
+            // Runs every frame while waiting and not cancelled; any axis that moved away from its
+            // snapshot value is bound.
+            else
+            {
+                BindAxes(buttonListeningName);
+            }
         }
     }
 

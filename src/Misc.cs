@@ -40,6 +40,8 @@ public class Misc : MonoBehaviour
 
     public void Damage(int _damage)
     {
+        // Already destroyed this frame: a second hit spawns nothing more.
+        if (health <= 0) { return; }
         health -= _damage;
         if (health <= 0)
         {

@@ -80,7 +80,8 @@ public class MusicController : MonoBehaviour {
 
     public void ChangeMusicToBoss()
     {
-        // Volume goes back to 1 because an earlier roll-off may have faded it to 0.
+        // Volume goes back to 1 and a running roll-off stops, because it may have faded it to 0.
+        rollOff = false;
         source.volume = 1;
         source.clip = bossMusic;
         source.Play();

@@ -16,16 +16,20 @@ public class ParallaxScroll : MonoBehaviour {
     private Vector2 lastPos;
     
     private float x, y, offsetX,offsetY;
+    private float uvHeight, uvWidth;
 
     // Use this for initialization
     void Start()
     {
-        textureHeight = (textureHeight/16)*16;
-        // Converts size to UV per world unit: a width of 64 gives 16/64 = 0.25.
-        textureHeight = 16f*(1f/textureHeight);
+        // Converts size to UV per world unit: a width of 64 gives 16/64 = 0.25. The inspector
+        // sizes are left as they are, since this also runs in the editor.
+        uvHeight = (textureHeight/16)*16;
+        uvHeight = 16f*(1f/uvHeight);
 
-        textureWidth = (textureWidth/16)*16;
-        textureWidth = 16f*(1f/textureWidth );
+        uvWidth = (textureWidth/16)*16;
+        uvWidth = 16f*(1f/uvWidth );
+
+        lastPos = Camera.main.transform.position;
         
         textureRenderer = GetComponent<SpriteRenderer>();
         savedOffset = textureRenderer.sharedMaterial.GetTextureOffset("_MainTex");
@@ -38,14 +42,14 @@ public class ParallaxScroll : MonoBehaviour {
         offsetX = Camera.main.transform.position.x - lastPos.x;
         // Camera travel scaled by speed and UV size, plus auto scroll. x is pulled back by 1 only
         // once it passes 1; y is never wrapped.
-        x += scrollSpeedX * offsetX*textureWidth + autoScrollX * Time.deltaTime;
+        x += scrollSpeedX * offsetX*uvWidth + autoScrollX * Time.deltaTime;
         if (x > 1)
         {
             x -= 1;
         }
 
         offsetY = Camera.main.transform.position.y - lastPos.y;
-        y += scrollSpeedY * offsetY*textureHeight;
+        y += scrollSpeedY * offsetY*uvHeight;
 
         Vector2 v = new Vector2(x, y);
         textureRenderer.sharedMaterial.SetTextureOffset("_MainTex", v);

@@ -62,7 +62,7 @@ public class PlayerBullet : MonoBehaviour
             // miscMask needs a Misc component.
             if (!miscHitted)
             {
-                hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, deltaToHit.magnitude, miscMask);
+                hitMisc = Physics2D.BoxCastAll(hit.point - deltaToHit, sizeOfRaycastingShape, 0, transform.right, deltaToHit.magnitude, miscMask);
                 foreach (var m in hitMisc)
                 {
                     if (m.collider != null)

@@ -125,12 +125,14 @@ public class PlayerShooter : MonoBehaviour
             }
             weaponLevel++;
 
-            // At the cap, another pickup only restarts the super timer and returns early, so the
-            // weapon and shot timers stay as they were.
+            // Past level 2 the weapon enters the timed super mode, level 3, and another pickup only
+            // restarts the super timer. Both return early, so the weapon and shot timers stay as
+            // they were.
             if (weaponLevel > 2)
             {
                 superModeLifeTimeCurrent = 0;
-                weaponLevel = 2;
+                weaponLevel = 3;
+                weaponLevelInfo.SetWeaponLevel(weaponLevel);
                 return;
             }
             else

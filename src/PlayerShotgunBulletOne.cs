@@ -75,7 +75,7 @@ public class PlayerShotgunBulletOne : MonoBehaviour
 
                     if (!miscHitted)
                     {
-                        hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, offset.magnitude, miscMask);
+                        hitMisc = Physics2D.BoxCastAll(hit.point - offset, sizeOfRaycastingShape, 0, transform.right, offset.magnitude, miscMask);
                         foreach (RaycastHit2D hit in hitMisc)
                         {
                             if (hit.collider != null && !miscHitted)
@@ -116,7 +116,7 @@ public class PlayerShotgunBulletOne : MonoBehaviour
 
                 if (!miscHitted)
                 {
-                    hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, offset.magnitude, miscMask);
+                    hitMisc = Physics2D.BoxCastAll(hit.point - offset, sizeOfRaycastingShape, 0, transform.right, offset.magnitude, miscMask);
                     foreach (RaycastHit2D hit in hitMisc)
                     {
                         if (hit.collider != null && !miscHitted)

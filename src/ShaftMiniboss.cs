@@ -51,6 +51,7 @@ public class ShaftMiniboss : MonoBehaviour
     public float phase1Sub2Delay;
     public float phaseDelay;
     public bool subPhaseIsActive;
+    bool subPhase2IsActive;
     public bool phase1Active;
     public bool phase2Active;
     public bool phase3Active;
@@ -139,8 +140,7 @@ public class ShaftMiniboss : MonoBehaviour
             }
         }
 
-        // Both subphases share subPhaseIsActive, so whichever timer expires first lets both fire
-        // again on the next frame.
+        // Lasers follow phase1Sub1Delay and bullets phase1Sub2Delay, each with its own flag.
         Phase1Subphase1(false);
         Phase1Subphase2();
     }
@@ -313,16 +313,16 @@ public class ShaftMiniboss : MonoBehaviour
 
     void Phase1Subphase2()
     {
-        if (!subPhaseIsActive)
+        if (!subPhase2IsActive)
         {
-            subPhaseIsActive = true;
+            subPhase2IsActive = true;
             SpawnBulletsPhase1();
         }
         currentTime2 += Time.deltaTime;
         if (currentTime2 >= phase1Sub2Delay)
         {
             currentTime2 = 0;
-            subPhaseIsActive = false;
+            subPhase2IsActive = false;
         }
     }
 

@@ -28,12 +28,12 @@ public class SpriteParallaxScroll : MonoBehaviour {
         // sharedMaterial is shared by every renderer using it. The starting offset is kept so
         // OnDisable can put it back.
         savedOffset = textureRenderer.sharedMaterial.GetTextureOffset("_MainTex");
+        lastPos = Camera.main.transform.position;
     }
 
     // Update is called once per frame
     void LateUpdate()
     {
-        // lastPos starts at the origin, so the first frame scrolls by the camera's whole position.
         offsetX = Camera.main.transform.position.x - lastPos.x;
         x += scrollSpeedX * offsetX * textureWidth + autoScrollX * Time.deltaTime;
         // Only an x above 1 is wrapped back. y and a negative x are passed on as they are.

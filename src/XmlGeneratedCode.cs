@@ -189,19 +189,20 @@ public class Serializator
 		// list is repeated in both DeXml overloads and must match.
 		Type[] inputTypesList = { typeof(DialogueActionXML), typeof(CameraActionXML), typeof(SpawnActionXML), typeof(ActivateDirectorActionXML) };
 		XmlSerializer serializer = new XmlSerializer(typeof(ActionContainer), inputTypesList);
-		// FileMode.Create overwrites an existing file at this path.
-		FileStream saving = new FileStream(_datapath, FileMode.Create);
+		// The whole document is built first, then overwrites an existing file at this path, so a
+		// failed save leaves no half-written file.
+		MemoryStream saving = new MemoryStream();
 		serializer.Serialize(saving, _state);
-		saving.Close();
+		File.WriteAllBytes(_datapath, saving.ToArray());
 	}
 
 	public static ActionContainer DeXml(string _datapath){
 		Type[] inputTypesList = { typeof(DialogueActionXML), typeof(CameraActionXML), typeof(SpawnActionXML), typeof(ActivateDirectorActionXML) };
 		XmlSerializer serializer = new XmlSerializer(typeof(ActionContainer), inputTypesList);
-		FileStream loading = new FileStream(_datapath, FileMode.Open);
-		ActionContainer temp = (ActionContainer)serializer.Deserialize(XmlReader.Create(loading, SafeReaderSettings()));
-		loading.Close();
-		return temp;
+		using (FileStream loading = new FileStream(_datapath, FileMode.Open))
+		{
+			return (ActionContainer)serializer.Deserialize(XmlReader.Create(loading, SafeReaderSettings()));
+		}
 	}
 
 	public static ActionContainer DeXml(TextAsset _asset){

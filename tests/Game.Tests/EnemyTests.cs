@@ -176,7 +176,7 @@ public class EnemyTests : GameTest
             spawner.transform.position = new Vector3(6f, 0f, 0f);
             spawner.spawnPos = Child(spawner, "SpawnPos", 2f);
             spawner.exitPos = Child(spawner, "ExitPos", -2f);
-            spawner.enemyPrefab = Host.MakePrefab(Runner(1f, new Vector3(4f, 0f, 0f), Prefab("RunnerCorpse")));
+            spawner.enemyPrefab = Host.MakePrefab(Runner(1f, new Vector3(3.8f, 0f, 0f), Prefab("RunnerCorpse")));
             spawner.listOfSpawnedEnemies = new List<GameObject>();
             spawner.hasTroopsToSpawn = true;
             spawner.numberOfActiveEnemies = 1;
@@ -191,7 +191,7 @@ public class EnemyTests : GameTest
         Assert.Equal(-1, runner.GetComponent<SpriteRenderer>().sortingOrder);
         Assert.Equal(-1f, runner.transform.localScale.x);
 
-        // Past the exit (x 4) it is drawn in front and can be hit.
+        // Past the exit (x 4) it is drawn in front, and past its damageable mark (x 3.8) it can be hit.
         Host.Step(150);
         Assert.InRange(runner.transform.position.x, 2f, 3.5f);
         Assert.Equal(0f, runner.transform.position.y, 3);

@@ -79,7 +79,7 @@ public class LevelBossTests : GameTest
         music.source = music.GetComponent<AudioSource>();
         music.source.clip = Clip("Level");
         music.bossMusic = Clip("Boss");
-        music.rollOffSpeed = 5f;
+        music.rollOffSpeed = 1f;
         return music;
     }
 
@@ -283,6 +283,7 @@ public class LevelBossTests : GameTest
         Assert.True(StepUntil(() => tank.gameObject.activeSelf));
         Assert.Equal("Boss", music.source.clip.name);
         Host.Step(5);
+        Assert.Equal(1f, music.source.volume); // the level music's fade ends with it
         Assert.True(body.GetBool("Move"));
 
         // At the fire position the human shows and, in his Start, hides again and opens the fight.

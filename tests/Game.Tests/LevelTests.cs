@@ -152,6 +152,44 @@ public class LevelTests : LevelTest
         Assert.Empty(Host.errors);
     }
 
+    // A crate that breaks into the weapon box's explosion and always drops a pickup.
+    static Misc Crate(Vector3 at, Vector2 size)
+    {
+        Misc misc = Scenes.Make("Crate", null, typeof(BoxCollider2D), typeof(Misc)).GetComponent<Misc>();
+        misc.gameObject.layer = Scenes.MiscLayer;
+        misc.transform.position = at;
+        misc.GetComponent<BoxCollider2D>().size = size;
+        misc.health = 1;
+        misc.go = misc.hit = Object.FindObjectOfType<WeaponBox>().explosion;
+        misc.weapon = Object.FindObjectOfType<WeaponBox>().randomWeaponList[0];
+        misc.dropWeapon = true;
+        misc.chanceToDropWeaponEasy = 100;
+        return misc;
+    }
+
+    [Fact]
+    public void ACrateBreaksOnceAndAShotStoppedByAWallSparesTheCrateBehindIt()
+    {
+        StartLevel();
+        Misc crate = Crate(new Vector3(3f, -3f, 0f), new Vector2(1f, 1f));
+        Host.Step();
+        crate.Damage(1);
+        crate.Damage(1);
+        Host.Step();
+        Assert.Single(Object.FindObjectsOfType<PickUp>());
+
+        // The shot meets the wall's face (x 4.05) on its third frame; the crate lies just behind.
+        GameObject wall = Scenes.Make("Wall", null, typeof(BoxCollider2D));
+        wall.layer = Scenes.GroundLayer;
+        wall.transform.position = new Vector3(4.15f, 2f, 0f);
+        wall.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 1f);
+        Misc hidden = Crate(new Vector3(4.4f, 2f, 0f), new Vector2(0.1f, 0.1f));
+        Object.Instantiate(Shooter.weaponInHands.bullet, new Vector3(3f, 2f, 0f), Quaternion.identity);
+        Host.Step(10);
+        Assert.Equal(1, hidden.health);
+        Assert.Empty(Host.errors);
+    }
+
     [Fact]
     public void J11_ShotWeaponBoxDropsAPickupThatGivesItsWeapon()
     {
@@ -320,7 +358,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void SameWeaponTwiceUpgradesOnceAndAnotherResets()
+    public void SameWeaponUpgradesThenGivesATimedSuperModeAndAnotherResets()
     {
         StartLevel();
         Press("2");
@@ -329,6 +367,11 @@ public class LevelTests : LevelTest
         Assert.Equal(2, Shooter.weaponLevel);
         Assert.Equal(1f, GameObject.Find("WeaponLevel/Level2").GetComponent<UnityEngine.UI.Image>().color.a);
         Press("2");
+        Assert.Equal(3, Shooter.currentWeapon);
+        Assert.Equal(3, Shooter.weaponLevel);
+        Assert.Equal(1f, GameObject.Find("WeaponLevel/Level3").GetComponent<UnityEngine.UI.Image>().color.a);
+        Host.Step(600); // superModeLifeTimeMax: 10 s
+        Assert.Equal(2, Shooter.weaponLevel);
         Assert.Equal(3, Shooter.currentWeapon);
         Press("3");
         Assert.Equal(2, Shooter.currentWeapon);

@@ -1110,6 +1110,19 @@ public class ShaftBossTests : GameTest
     }
 
     [Fact]
+    public void MinibossBulletsComeOnTheirOwnDelayBesideTheLasers()
+    {
+        Manager.difficulty = 2;
+        MinibossRoom room = BuildMiniboss(1, 1f, 0.5f);
+        Host.Step(3);
+        Assert.Equal(2, ActiveLasers(room));
+        Assert.Equal(6, Count("MiniBullet"));
+        Host.Step(30);
+        Assert.Equal(12, Count("MiniBullet"));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void PlasmaBallSparksComeBackFromWhereTheyAre()
     {
         GameObject plasma = null;

@@ -230,10 +230,14 @@ public class StartScreenTests : GameTest
         Directory.CreateDirectory(Path.Combine(dataPath, "Music", "Levels"));
         File.Copy(Path.Combine(System.AppContext.BaseDirectory, "data", "StartMenu.ogg"), Path.Combine(dataPath, "Music", "Levels", "StartMenu.ogg"));
         File.WriteAllBytes(Path.Combine(dataPath, "Music", "Levels", "01-forest.ogg"), new byte[] { 1, 2, 3 });
+        Directory.CreateDirectory(Path.Combine(dataPath, "Music", "Sfx", "BossShaft"));
+        File.Copy(Path.Combine(System.AppContext.BaseDirectory, "data", "StartMenu.ogg"), Path.Combine(dataPath, "Music", "Sfx", "BossShaft", "FireCornerGun.ogg"));
         Load("Start", 4);
         Assert.NotNull(CustomMusicLoader.startMenu);
         Assert.Equal(0.5f, CustomMusicLoader.startMenu.length, 2);
         Assert.Null(CustomMusicLoader.level1);
+        Assert.NotNull(CustomMusicLoader.bossShaftFireCornerGun);
+        Assert.Null(CustomMusicLoader.bossShaftFireRoof);
         AudioSource music = GameObject.Find("Music").GetComponent<AudioSource>();
         Assert.Equal("startMenuMusic", music.clip.name);
         Assert.True(music.isPlaying);
