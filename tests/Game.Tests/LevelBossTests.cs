@@ -496,7 +496,9 @@ public class LevelBossTests : GameTest
         // The shell gun lobs shells onto the player.
         Assert.True(StepUntil(() => player.health < 300));
         Assert.Equal(290, player.health);
-        // The laser gun aims at the player, charges its lights, and fires.
+        // The laser gun aims at the player, charges its lights, and fires; caught as it starts to
+        // charge, since the shell's random force decides where in its cycle the gun is by now.
+        Assert.True(StepUntil(() => laserGun.aiming));
         Assert.True(StepUntil(() => laserGun.recharging));
         Assert.InRange(laserGun.transform.eulerAngles.z, 13.5f, 14.5f);
         Host.Step();
