@@ -127,31 +127,6 @@ public class LevelTests : LevelTest
         Assert.Empty(Host.errors);
     }
 
-    [Fact]
-    public void J10_ShotsKillEnemiesAndBreakPropsThatDropWeapons()
-    {
-        StartLevel();
-        GameObject pickup = Object.FindObjectOfType<WeaponBox>().randomWeaponList[0];
-        GameObject prop = Scenes.Make("Crate", null, typeof(BoxCollider2D), typeof(Misc));
-        prop.layer = Scenes.MiscLayer;
-        prop.transform.position = new Vector3(2f, 0f, 0f);
-        Misc misc = prop.GetComponent<Misc>();
-        misc.health = 1;
-        misc.go = misc.hit = Object.FindObjectOfType<WeaponBox>().explosion;
-        misc.weapon = pickup;
-        misc.dropWeapon = true;
-        misc.chanceToDropWeaponEasy = 100;
-        Manager.Spawn("Runner", new Vector3(5f, 0f, 0f), -1, false);
-        GameObject runner = GameObject.Find("Runner(Clone)");
-
-        Input.SetKey("L", true);
-        Assert.True(Until(() => GameObject.Find("Impact(Clone)") != null));
-        Assert.True(Until(() => runner == null && prop == null));
-        Input.SetKey("L", false);
-        Assert.NotNull(GameObject.Find("Pickup(Clone)"));
-        Assert.Empty(Host.errors);
-    }
-
     // A crate that breaks into the weapon box's explosion and always drops a pickup.
     static Misc Crate(Vector3 at, Vector2 size)
     {
@@ -165,6 +140,22 @@ public class LevelTests : LevelTest
         misc.dropWeapon = true;
         misc.chanceToDropWeaponEasy = 100;
         return misc;
+    }
+
+    [Fact]
+    public void J10_ShotsKillEnemiesAndBreakPropsThatDropWeapons()
+    {
+        StartLevel();
+        GameObject prop = Crate(new Vector3(2f, 0f, 0f), new Vector2(1f, 1f)).gameObject;
+        Manager.Spawn("Runner", new Vector3(5f, 0f, 0f), -1, false);
+        GameObject runner = GameObject.Find("Runner(Clone)");
+
+        Input.SetKey("L", true);
+        Assert.True(Until(() => GameObject.Find("Impact(Clone)") != null));
+        Assert.True(Until(() => runner == null && prop == null));
+        Input.SetKey("L", false);
+        Assert.NotNull(GameObject.Find("Pickup(Clone)"));
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
