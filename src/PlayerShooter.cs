@@ -49,12 +49,14 @@ public class PlayerShooter : MonoBehaviour
 
 
 
-        // Runs the full switch to slot 4 first, which sets the avatar and resets the timers and
-        // recoil. The weapon, its slot and the level are then overwritten from Statisctic.
+        // Runs the full switch to slot 4 first, which resets the timers. The weapon, its slot, the
+        // avatar, the recoil and the level are then overwritten from Statisctic.
         ChangeWeapon(4);
 
         weaponInHands = playerWeapon.weapons[Statisctic.weapon];
         currentWeapon = lastWeapon = Statisctic.weapon;
+        Manager.weaponAvatar.ChangeAvatar(weaponInHands.image);
+        lookAtArrows.SetRecoilTimes(weaponInHands.shootingSpeed / 8);
         weaponLevel = Statisctic.weaponLevel;
         weaponLevelInfo.SetWeaponLevel(weaponLevel);
 
