@@ -70,8 +70,7 @@ public class AI_BOSS_1 : MonoBehaviour
     float HealthInPercent(float _amount)
     {
         // Converts a percent into raw health. Example: a maximum of 500 at 40 percent gives 200.
-        float amount = health.healthMax * _amount / 100;
-        return amount;
+        return health.healthMax * _amount / 100;
     }
 
     void GreenGlassOn()
