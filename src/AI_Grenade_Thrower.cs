@@ -77,13 +77,13 @@ public class AI_Grenade_Thrower : MonoBehaviour
     /// </summary>
     private void Shoot()
     {
-        GameObject tttt;
-        tttt = Instantiate(grenade, throwPoint.transform.position, Quaternion.identity);
-        tttt.GetComponent<Rigidbody2D>().gravityScale = gravityScale;
+        GameObject newGrenade;
+        newGrenade = Instantiate(grenade, throwPoint.transform.position, Quaternion.identity);
+        newGrenade.GetComponent<Rigidbody2D>().gravityScale = gravityScale;
         float localScale = Mathf.Sign(Manager.player.transform.position.x - transform.position.x);
         // Equal horizontal and vertical speed throws at 45 degrees toward the player's side;
         // Mathf.Sign gives 1 when the x values are equal.
-        tttt.GetComponent<Rigidbody2D>().velocity = new Vector2(throwPower * localScale, throwPower);
+        newGrenade.GetComponent<Rigidbody2D>().velocity = new Vector2(throwPower * localScale, throwPower);
     }
 
     private void RotateToTarget()
