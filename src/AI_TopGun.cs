@@ -39,9 +39,9 @@ public class AI_TopGun : MonoBehaviour
 
     private void Shoot()
     {
-        GameObject gameObject = Instantiate(projectile, spawnPos, Quaternion.identity);
-        gameObject.GetComponent<Rigidbody2D>().AddTorque(Random.Range(20, 40));
-        gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.down * grenadeSpeed, ForceMode2D.Impulse);
+        GameObject grenade = Instantiate(projectile, spawnPos, Quaternion.identity);
+        grenade.GetComponent<Rigidbody2D>().AddTorque(Random.Range(20, 40));
+        grenade.GetComponent<Rigidbody2D>().AddForce(Vector2.down * grenadeSpeed, ForceMode2D.Impulse);
     }
 
     private void MoveToLaunchPos()
