@@ -47,9 +47,9 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
 
         // The position is moved away and then restored, which sets it twice before the first
         // frame.
-        Vector3 cos = transform.position;
+        Vector3 savedPos = transform.position;
         transform.position = new Vector3(-999, -999, -999);
-        transform.position = cos;
+        transform.position = savedPos;
         transform.localScale = new Vector3(dirX * localScaleModX, 1f, 1f);
         startXPos = transform.position.x;
         if (!sortingOrderChanged)
@@ -247,9 +247,9 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
         transform.position = pos;
 
         RaycastHit2D hitInfo;
-        Vector2 offst = transform.position;
-        offst.y += floorDetectionStartPosY;
-        hitInfo = Physics2D.Raycast(offst, new Vector2(0, -1), floorDetectionHeight, layerFloor);
+        Vector2 rayOrigin = transform.position;
+        rayOrigin.y += floorDetectionStartPosY;
+        hitInfo = Physics2D.Raycast(rayOrigin, new Vector2(0, -1), floorDetectionHeight, layerFloor);
 
         // stops if it hit floor
         if (hitInfo.collider != null && !forceJump)
@@ -290,11 +290,11 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
             anim.SetBool("Jumping", true);
 
             TEMPvelocityY += speedY * Time.deltaTime;
-            RaycastHit2D hitInfo2;
+            RaycastHit2D fallHitInfo;
 
-            Vector2 offst2 = transform.position;
-            offst2.y += floorDetectionStartPosY;
-            hitInfo2 = Physics2D.Raycast(offst2, new Vector2(0, -1), TEMPvelocityY, layerFloor);
+            Vector2 fallRayOrigin = transform.position;
+            fallRayOrigin.y += floorDetectionStartPosY;
+            fallHitInfo = Physics2D.Raycast(fallRayOrigin, new Vector2(0, -1), TEMPvelocityY, layerFloor);
 
             // A forced jump always applies the full first step without the floor check, so the
             // body can leave the ground it is standing on.
@@ -309,9 +309,9 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
                 return;
             }
 
-            if (hitInfo2.collider != null)
+            if (fallHitInfo.collider != null)
             {
-                pos.y = hitInfo2.point.y + (floorDetectionHeight - floorDetectionStartPosY);
+                pos.y = fallHitInfo.point.y + (floorDetectionHeight - floorDetectionStartPosY);
                 transform.position = pos;
                 lastFrameGrounded = true;
             }
