@@ -110,11 +110,11 @@ public class AI_Humster : MonoBehaviour
             // TEMPvelocityY is a fall distance per frame that keeps growing by speedY per second;
             // the cast that follows keeps the body from falling through a floor in a single frame.
             TEMPvelocityY += speedY * Time.deltaTime;
-            RaycastHit2D hitInfo2;
-            hitInfo2 = Physics2D.Raycast(transform.position, new Vector2(0, -1), TEMPvelocityY, layerFloor);
-            if (hitInfo2.collider != null)
+            RaycastHit2D fallHitInfo;
+            fallHitInfo = Physics2D.Raycast(transform.position, new Vector2(0, -1), TEMPvelocityY, layerFloor);
+            if (fallHitInfo.collider != null)
             {
-                pos.y = hitInfo2.point.y + rayCastHeight;
+                pos.y = fallHitInfo.point.y + rayCastHeight;
                 transform.position = pos;
             }
             else
