@@ -89,20 +89,20 @@ public class AI_Turret : MonoBehaviour
     {
         anim.SetTrigger("Shoot");
 
-        GameObject obj;
+        GameObject bullet;
         Quaternion rotation = transform.rotation;
         if (transform.localScale.x == 1.0f)
         {
             rotation = Quaternion.Euler(0.0f, 0.0f, 180.0f);
         }
-        obj = Instantiate(bulletPrefab, shootingPos.position, rotation);
-        obj.GetComponent<EnemyBulletThick>().selfGuidedAtSpawn = false;
-        obj.GetComponent<EnemyBulletThick>().speed = 20f;
+        bullet = Instantiate(bulletPrefab, shootingPos.position, rotation);
+        bullet.GetComponent<EnemyBulletThick>().selfGuidedAtSpawn = false;
+        bullet.GetComponent<EnemyBulletThick>().speed = 20f;
         // Mirrors the bullet sprite when facing the other way, on top of the rotation chosen
         // above.
         if (transform.localScale.x == -1)
         {
-            obj.transform.localScale = new Vector3(-1f, 1, 1);
+            bullet.transform.localScale = new Vector3(-1f, 1, 1);
         }
     }
 

@@ -74,8 +74,8 @@ public class AI_train_roof_gun : MonoBehaviour
             rotation = Quaternion.Euler(0.0f, 0.0f, 180.0f);
         }
 
-            GameObject obj = Instantiate(bulletPrefab, shootingPos.position, rotation);
-            obj.GetComponent<EnemyBulletThick>().speed = bulletSpeed;
+            GameObject bullet = Instantiate(bulletPrefab, shootingPos.position, rotation);
+            bullet.GetComponent<EnemyBulletThick>().speed = bulletSpeed;
     }
 
     // Update is called once per frame
