@@ -83,9 +83,9 @@ public class AI_Tiger_Crusher : MonoBehaviour
 			if (up)
 			{
 				up = false;
-				Vector2 r = (Vector2)transform.position;
+				Vector2 r = transform.position;
 				r.y = normalPosY;
-				mainspRenderer.transform.position = (Vector3)r;
+				mainspRenderer.transform.position = r;
 				mainspRenderer.sprite = normalSprite;
 				movingUpDownTimeCurrent = 0;
 				// Restores the gun's saved y while keeping the x it has moved to.
@@ -95,14 +95,14 @@ public class AI_Tiger_Crusher : MonoBehaviour
 			else
 			{
 				up = true;
-				Vector2 r = (Vector2)transform.position;
+				Vector2 r = transform.position;
 				r.y = r.y - upDownMovingDelta;
-				mainspRenderer.transform.position = (Vector3)r;
+				mainspRenderer.transform.position = r;
 				mainspRenderer.sprite = downSprite;
 				movingUpDownTimeCurrent = movingDownTimeMax;
-				r = (Vector2)gun.position;
+				r = gun.position;
 				r.y = r.y - upDownMovingDelta;
-				gun.position = (Vector3)r;
+				gun.position = r;
 			}
 		}
 
