@@ -83,9 +83,9 @@ public class AI_Tiger_Crusher : MonoBehaviour
 			if (up)
 			{
 				up = false;
-				Vector2 r = transform.position;
-				r.y = normalPosY;
-				mainspRenderer.transform.position = r;
+				Vector2 newPos = transform.position;
+				newPos.y = normalPosY;
+				mainspRenderer.transform.position = newPos;
 				mainspRenderer.sprite = normalSprite;
 				movingUpDownTimeCurrent = 0;
 				// Restores the gun's saved y while keeping the x it has moved to.
@@ -95,14 +95,14 @@ public class AI_Tiger_Crusher : MonoBehaviour
 			else
 			{
 				up = true;
-				Vector2 r = transform.position;
-				r.y = r.y - upDownMovingDelta;
-				mainspRenderer.transform.position = r;
+				Vector2 newPos = transform.position;
+				newPos.y = newPos.y - upDownMovingDelta;
+				mainspRenderer.transform.position = newPos;
 				mainspRenderer.sprite = downSprite;
 				movingUpDownTimeCurrent = movingDownTimeMax;
-				r = gun.position;
-				r.y = r.y - upDownMovingDelta;
-				gun.position = r;
+				newPos = gun.position;
+				newPos.y = newPos.y - upDownMovingDelta;
+				gun.position = newPos;
 			}
 		}
 
@@ -134,12 +134,12 @@ public class AI_Tiger_Crusher : MonoBehaviour
     {
         anim.SetTrigger("Fire");
 
-        GameObject obj = Instantiate(bullet, gunFirePos.position, gunFirePos.rotation);
+        GameObject shell = Instantiate(bullet, gunFirePos.position, gunFirePos.rotation);
 
-        obj.GetComponent<Rigidbody2D>().mass = _mass;
-        obj.GetComponent<Rigidbody2D>().gravityScale = _gravityScale;
+        shell.GetComponent<Rigidbody2D>().mass = _mass;
+        shell.GetComponent<Rigidbody2D>().gravityScale = _gravityScale;
 
-        obj.GetComponent<Rigidbody2D>().AddForce(_angle * _power, ForceMode2D.Impulse);
+        shell.GetComponent<Rigidbody2D>().AddForce(_angle * _power, ForceMode2D.Impulse);
     }
 
     // Update is called once per frame
