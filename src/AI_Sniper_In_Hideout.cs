@@ -73,9 +73,9 @@ public class AI_Sniper_In_Hideout : MonoBehaviour
         }
     }
 
-    public void SetCanShoot(bool _bool)
+    public void SetCanShoot(bool _canShoot)
     {
-        canShoot = _bool;
+        canShoot = _canShoot;
     }
 
     public void SetInvisible()
