@@ -30,7 +30,7 @@ public class BaseBoss0 : MonoBehaviour
     private Vector2 pos;
 
     public Vector3 originalPosition; // сохраняет позицию камеры
-    private Vector3 tempPos;
+    private Vector3 shakePos;
 
     private float oneshakeTimeCurrent;
 
@@ -57,16 +57,16 @@ public class BaseBoss0 : MonoBehaviour
             {
                 // The offset is always taken from originalPosition, never from the current camera
                 // position, so the shake cannot drift.
-                tempPos = originalPosition;
-                tempPos.x += range;
-                Camera.main.transform.position = tempPos;
+                shakePos = originalPosition;
+                shakePos.x += range;
+                Camera.main.transform.position = shakePos;
                 shake = false;
             }
             else
             {
-                tempPos = originalPosition;
-                tempPos.x -= range;
-                Camera.main.transform.position = tempPos;
+                shakePos = originalPosition;
+                shakePos.x -= range;
+                Camera.main.transform.position = shakePos;
                 shake = true;
             }
         }
