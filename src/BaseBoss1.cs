@@ -43,7 +43,7 @@ public class BaseBoss1 : MonoBehaviour
 
     private bool ended;
     private bool smallTailInAction;
-    private bool bulletPos;
+    private bool shootFromPos1;
     private bool startDelay;
     private bool tailIsReturning;
 
@@ -163,31 +163,31 @@ public class BaseBoss1 : MonoBehaviour
             timeBetweenAttacksCurrent = 0;
             smallTailInAction = true;
 
-            Vector2 tempPos = Manager.player.transform.position;
-            tempPos.y = tailSpawnY;
+            Vector2 spawnPos = Manager.player.transform.position;
+            spawnPos.y = tailSpawnY;
 
-            GameObject g = Instantiate(tailAttack, tempPos, Quaternion.identity);
+            GameObject strike = Instantiate(tailAttack, spawnPos, Quaternion.identity);
             // The strike needs this reference so it can report back when it is finished.
-            g.GetComponent<BaseBossTailAttack>().boss = this;
+            strike.GetComponent<BaseBossTailAttack>().boss = this;
         }
     }
 
     void Shoot()
     {
-        Vector2 temp;
+        Vector2 shotPos;
 
-        if (bulletPos)
+        if (shootFromPos1)
         {
-            temp = bulletPos1.position;
-            bulletPos = false;
+            shotPos = bulletPos1.position;
+            shootFromPos1 = false;
         }
         else
         {
-            temp = bulletPos2.position;
-            bulletPos = true;
+            shotPos = bulletPos2.position;
+            shootFromPos1 = true;
         }
 
-        Instantiate(bullet, temp, Quaternion.identity);
+        Instantiate(bullet, shotPos, Quaternion.identity);
     }
 
     void Update()
