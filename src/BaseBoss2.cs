@@ -85,12 +85,8 @@ public class BaseBoss2 : MonoBehaviour
 
     void ShootBullet(float _angle)
     {
-        Quaternion defaultAngle = transform.rotation;
-
         // The angles are absolute z rotations in degrees; the boss's own rotation is not used.
-        defaultAngle = Quaternion.Euler(0, 0, _angle);
-
-        Instantiate(bullet, tailShootPos.position, defaultAngle);
+        Instantiate(bullet, tailShootPos.position, Quaternion.Euler(0, 0, _angle));
     }
 
     void Update()
