@@ -24,9 +24,9 @@ public class BaseBossCamera : MonoBehaviour
             boss.SetActive(true);
             // The chase camera is blocked so it does not move off yPos on later frames.
             cameraMain.blocked = true;
-            Vector3 temp = cameraMain.transform.position;
-            temp.y = yPos;
-            cameraMain.transform.position = temp;
+            Vector3 camPos = cameraMain.transform.position;
+            camPos.y = yPos;
+            cameraMain.transform.position = camPos;
             parallax.transform.parent = cameraMain.gameObject.transform;
             Destroy(gameObject);
         }

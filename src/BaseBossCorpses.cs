@@ -26,14 +26,14 @@ public class BaseBossCorpses : MonoBehaviour
     void Start()
     {
         // Iterating a Transform visits its direct children, so each child marks one spawn point.
-        foreach (Transform i in explPos)
+        foreach (Transform point in explPos)
         {
-            Instantiate(bloodGO, i.position, i.rotation);
+            Instantiate(bloodGO, point.position, point.rotation);
         }
 
-        foreach (Transform i in explPosBack)
+        foreach (Transform point in explPosBack)
         {
-            Instantiate(bloodGO, i.position, i.rotation);
+            Instantiate(bloodGO, point.position, point.rotation);
         }
     }
 

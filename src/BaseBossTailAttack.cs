@@ -59,15 +59,15 @@ public class BaseBossTailAttack : MonoBehaviour
     {
         for (int i = 0; i < numberOfParticlesInBurst; i++)
         {
-            Vector2 tempPos = posOfParticles.position;
-            tempPos.x += Random.Range(minXParticle, maxXParticle);
+            Vector2 particlePos = posOfParticles.position;
+            particlePos.x += Random.Range(minXParticle, maxXParticle);
             // Resetting the particle timer means the small trickle does not restart right after
             // the burst.
             particlesDelayCurrent = 0;
-            GameObject g = Instantiate(GetRandomParticle(), tempPos, posOfParticles.rotation);
+            GameObject particle = Instantiate(GetRandomParticle(), particlePos, posOfParticles.rotation);
             // Every particle prefab in the list must have an ExplosionParticles component, or this
             // line throws.
-            g.GetComponent<ExplosionParticles>().yMax += additionalYPowerToBurstParticles;
+            particle.GetComponent<ExplosionParticles>().yMax += additionalYPowerToBurstParticles;
         }
     }
 
@@ -80,10 +80,10 @@ public class BaseBossTailAttack : MonoBehaviour
             particlesDelayCurrent += Time.deltaTime;
             if (particlesDelayCurrent >= particlesDelayMax)
             {
-                Vector2 tempPos = posOfParticles.position;
-                tempPos.x += Random.Range(minXParticle, maxXParticle);
+                Vector2 particlePos = posOfParticles.position;
+                particlePos.x += Random.Range(minXParticle, maxXParticle);
                 particlesDelayCurrent = 0;
-                Instantiate(GetRandomParticle(), tempPos, posOfParticles.rotation);
+                Instantiate(GetRandomParticle(), particlePos, posOfParticles.rotation);
             }
 
             waitTillAttackCurrent += Time.deltaTime;
