@@ -9,7 +9,7 @@ public class BaseFire : MonoBehaviour
     /// Set only once the object has been seen, so it is not destroyed before it ever comes on
     /// screen.
     /// </summary>
-    private bool becomVisible;
+    private bool becameVisible;
     void Start()
     {
         go1.SetActive(false);
@@ -18,7 +18,7 @@ public class BaseFire : MonoBehaviour
 
     void OnBecameVisible()
     {
-        becomVisible = true;
+        becameVisible = true;
 
         go1.SetActive(true);
         go2.SetActive(true);
@@ -26,7 +26,7 @@ public class BaseFire : MonoBehaviour
 
     void OnBecameInvisible()
     {
-        if (becomVisible)
+        if (becameVisible)
         {
             Destroy(gameObject);
         }
