@@ -22,7 +22,7 @@ public class BaseMidBossStopper : MonoBehaviour
         bool stopping;
         bool waiting;
         bool pusherSpawned;
-        float currentColor;
+        float currentAlpha;
         float waitTillStopCurrent;
         float timeToSpawnKillerCurrent;
         
@@ -30,7 +30,7 @@ public class BaseMidBossStopper : MonoBehaviour
         void Start()
         {
             // Alpha starts fully opaque and falls toward zero during the fade.
-            currentColor = 1;
+            currentAlpha = 1;
         }
 
         public void StopBoss()
@@ -94,14 +94,14 @@ public class BaseMidBossStopper : MonoBehaviour
                 else
                 {
                     // With speed 0.5 the fade from alpha 1 lasts two seconds.
-                    currentColor -= Time.deltaTime * speed;
-                    if (currentColor <= 0)
+                    currentAlpha -= Time.deltaTime * speed;
+                    if (currentAlpha <= 0)
                     {
                         Destroy (gameObject);
                     }
                     else
                     {
-                        spriteRenderer.material.color = new Color(1,1,1, currentColor);
+                        spriteRenderer.material.color = new Color(1,1,1, currentAlpha);
                     }
                 }
                 }
