@@ -41,9 +41,9 @@ public class BillboardRocketRotator : MonoBehaviour
         }
         
         /// <summary>
-        /// Despite its name this turns off the particle anchors so that only one is active.
+        /// Turns off the particle anchors so that only one is active.
         /// </summary>
-        void SetCollidersInactive ()
+        void SetParticlesInactive ()
         {
             particles0.gameObject.SetActive(false);
             particles45.gameObject.SetActive(false);
@@ -69,7 +69,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                     spRenderer.sprite = sprite0;
-                    SetCollidersInactive();
+                    SetParticlesInactive();
                     particles0.gameObject.SetActive(true);
                     particlesPos.position = particles0.position;
                     particlesPos.rotation = particles0.rotation;
@@ -81,7 +81,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                  spRenderer.sprite = sprite45;
-                 SetCollidersInactive();
+                 SetParticlesInactive();
                 particles45.gameObject.SetActive(true);
                 particlesPos.position = particles45.position;
                 particlesPos.rotation = particles45.rotation;
@@ -93,7 +93,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                     spRenderer.sprite = sprite90;
-                    SetCollidersInactive();
+                    SetParticlesInactive();
                     particles90.gameObject.SetActive(true);
                     particlesPos.position = particles90.position;
                     particlesPos.rotation = particles90.rotation;
@@ -105,7 +105,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                     spRenderer.sprite = sprite135;
-                    SetCollidersInactive();
+                    SetParticlesInactive();
                     particles135.gameObject.SetActive(true);
                     particlesPos.position = particles135.position;
                     particlesPos.rotation = particles135.rotation;
@@ -117,7 +117,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                      spRenderer.sprite = sprite180;
-                    SetCollidersInactive();
+                    SetParticlesInactive();
                     particles180.gameObject.SetActive(true);
                     particlesPos.position = particles180.position;
                     particlesPos.rotation = particles180.rotation;
@@ -130,7 +130,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                      spRenderer.sprite = sprite225;
-                    SetCollidersInactive();
+                    SetParticlesInactive();
                     particles225.gameObject.SetActive(true);
                     particlesPos.position = particles225.position;
                     particlesPos.rotation = particles225.rotation;
@@ -142,7 +142,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                     spRenderer.sprite = sprite270;
-                    SetCollidersInactive();
+                    SetParticlesInactive();
                     particles270.gameObject.SetActive(true);
                     particlesPos.position = particles270.position;
                     particlesPos.rotation = particles270.rotation;
@@ -154,7 +154,7 @@ public class BillboardRocketRotator : MonoBehaviour
                  if (currentAngle != lastAngle)
                  {
                     spRenderer.sprite = sprite315;
-                    SetCollidersInactive();
+                    SetParticlesInactive();
                     particles315.gameObject.SetActive(true);
                     particlesPos.position = particles315.position;
                     particlesPos.rotation = particles315.rotation;
