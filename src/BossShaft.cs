@@ -47,7 +47,7 @@ public class BossShaft : MonoBehaviour
     /// Guards PlayDead so the death sequence runs once; it is cleared inside
     /// KillAllEnemiesOnScreen.
     /// </summary>
-    bool temppp;
+    bool canPlayDead;
 
     bool phrase1;
     bool phrase2;
@@ -61,7 +61,7 @@ public class BossShaft : MonoBehaviour
 
     void Start()
     {
-        temppp = true;
+        canPlayDead = true;
         phaseEnabled = false;
     }
 
@@ -148,20 +148,19 @@ public class BossShaft : MonoBehaviour
     /// boss, in layerMask. A zero-distance cast works as an overlap test.
     /// </summary>
     public void KillAllEnemiesOnScreen() {
-        temppp = false;
-        RaycastHit2D[] hit;
-        Vector2 vector = new Vector2(32, 24);
-        hit = Physics2D.BoxCastAll(transform.position, vector, 0f, Vector2.zero, 0, layerMask);
+        canPlayDead = false;
+        RaycastHit2D[] hits;
+        hits = Physics2D.BoxCastAll(transform.position, new Vector2(32, 24), 0f, Vector2.zero, 0, layerMask);
 
-        if (hit.Length > 0)
+        if (hits.Length > 0)
         {
-            foreach (RaycastHit2D _hit in hit)
+            foreach (RaycastHit2D hit in hits)
             {
-                if (_hit.transform.CompareTag("DamageToPlayer") || _hit.transform.CompareTag("Enemy"))
+                if (hit.transform.CompareTag("DamageToPlayer") || hit.transform.CompareTag("Enemy"))
                 {
-                    if (_hit.transform.GetComponent<Health>() != null)
+                    if (hit.transform.GetComponent<Health>() != null)
                     {
-                        _hit.transform.GetComponent<Health>().health = 0;
+                        hit.transform.GetComponent<Health>().health = 0;
                     }
                 }
             }
@@ -169,7 +168,7 @@ public class BossShaft : MonoBehaviour
     }
 
     void PlayDead() {
-        if (temppp)
+        if (canPlayDead)
         {
             phase1.DestroyBoss();
             phase2.DestroyBoss();
