@@ -54,11 +54,11 @@ public class BossShaftDangerFlash : MonoBehaviour
     }
 
     void Starting() {
-        var test1 = LerpToStart(ref color, 100f/100);
-        var test2 = LerpToStart(ref color1, 80f/100);
-        var test3 = LerpToStart(ref color2, 60f / 100);
+        var done = LerpToStart(ref color, 100f/100);
+        var done1 = LerpToStart(ref color1, 80f/100);
+        var done2 = LerpToStart(ref color2, 60f / 100);
 
-        if (test1 && test2 && test3) {
+        if (done && done1 && done2) {
             stopping = false;
             starting = false;
             play = true;
@@ -97,11 +97,11 @@ public class BossShaftDangerFlash : MonoBehaviour
     }
 
     void Stopping() {
-        var test1 = LerpToStop(ref color);
-        var test2 = LerpToStop(ref color1);
-        var test3 = LerpToStop(ref color2);
+        var done = LerpToStop(ref color);
+        var done1 = LerpToStop(ref color1);
+        var done2 = LerpToStop(ref color2);
 
-        if (test1 && test2 && test3)
+        if (done && done1 && done2)
         {
             stopping = false;
         }
