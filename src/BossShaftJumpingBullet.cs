@@ -90,8 +90,8 @@ public class BossShaftJumpingBullet : MonoBehaviour
             started = true;
             transform.position = startPos;
             particles.Play();
-            GameObject temp = Instantiate(sound, transform.position, transform.rotation);
-            temp.GetComponent<SelfDestroySound>().SetUpSound(audioClip);
+            GameObject soundGO = Instantiate(sound, transform.position, transform.rotation);
+            soundGO.GetComponent<SelfDestroySound>().SetUpSound(audioClip);
         }
     }
 
@@ -128,8 +128,8 @@ public class BossShaftJumpingBullet : MonoBehaviour
         if (lastControlY > 0 && controlY <= 0 || lastControlY <= 0 && controlY > 0)
         {
             particles.Play();
-            GameObject temp = Instantiate(sound, transform.position, transform.rotation);
-            temp.GetComponent<SelfDestroySound>().SetUpSound(audioClip);
+            GameObject soundGO = Instantiate(sound, transform.position, transform.rotation);
+            soundGO.GetComponent<SelfDestroySound>().SetUpSound(audioClip);
         }
     }
 

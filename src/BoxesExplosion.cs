@@ -9,8 +9,8 @@ public class BoxesExplosion : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameObject temp = Instantiate(sound);
-        temp.GetComponent<SelfDestroySound>().SetUpSound(audioClip, false);
+        GameObject soundGO = Instantiate(sound);
+        soundGO.GetComponent<SelfDestroySound>().SetUpSound(audioClip, false);
         // The instantiated sound object is separate from this one, so the five-second destroy does
         // not cut the clip.
         Destroy(this.gameObject, 5f);
