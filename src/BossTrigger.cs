@@ -22,7 +22,7 @@ public class BossTrigger : MonoBehaviour {
     private float delayBeforeStartCurrent;
 
     private Vector3 originalPosition;
-    private Vector3 tempPos;
+    private Vector3 shakePos;
 
     private bool shake;
     private bool init;
@@ -96,17 +96,17 @@ public class BossTrigger : MonoBehaviour {
 
                     if (shake)
                     {
-                        tempPos = originalPosition;
-                        tempPos.x += range;
-                        Camera.main.transform.position = tempPos;
+                        shakePos = originalPosition;
+                        shakePos.x += range;
+                        Camera.main.transform.position = shakePos;
 
                         shake = false;
                     }
                     else
                     {
-                        tempPos = originalPosition;
-                        tempPos.x -= range;
-                        Camera.main.transform.position = tempPos;
+                        shakePos = originalPosition;
+                        shakePos.x -= range;
+                        Camera.main.transform.position = shakePos;
 
                         shake = true;
                     }                 
