@@ -40,10 +40,10 @@ public class Boss_1_gun_2 : MonoBehaviour
         // The 180 degree offset is there because the barrel's forward points along negative x.
         targetAngle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg - 180;
         _targetQuaternion = Quaternion.Euler(0, 0, targetAngle);
-        Quaternion test = Quaternion.RotateTowards(transform.rotation, _targetQuaternion, speed);
+        Quaternion nextRotation = Quaternion.RotateTowards(transform.rotation, _targetQuaternion, speed);
         // Rotation is skipped when the next step would land inside the band between the low and up
         // angles, so the gun stays where it is instead of turning into it.
-        if (test.eulerAngles.z < maxAllowedUpAngle && test.eulerAngles.z > maxAllowedLowAngle) return;
+        if (nextRotation.eulerAngles.z < maxAllowedUpAngle && nextRotation.eulerAngles.z > maxAllowedLowAngle) return;
         transform.rotation = Quaternion.RotateTowards(transform.rotation, _targetQuaternion, speed);
     }
 
