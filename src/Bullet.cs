@@ -38,20 +38,20 @@ public class Bullet : MonoBehaviour
     private void Move()
     {
         lastPos = transform.position;
-        RaycastHit2D temp = Physics2D.Raycast(transform.position, transform.right, currentSpeed * Time.deltaTime, layerMask);
+        RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.right, currentSpeed * Time.deltaTime, layerMask);
 
-        if (temp.collider != null)
+        if (hit.collider != null)
         {
-            if(temp.collider.CompareTag("Enemy") || temp.collider.CompareTag("Player"))
+            if(hit.collider.CompareTag("Enemy") || hit.collider.CompareTag("Player"))
             {
                 // Damage is the literal 10, not the damage field; hit objects tagged Enemy or
                 // Player must carry a HealthChild.
-                temp.transform.GetComponent<HealthChild>().Damage(10, temp.point);
+                hit.transform.GetComponent<HealthChild>().Damage(10, hit.point);
             }
      
             // Snaps to the hit point so the trail and the impact effect spawned next frame sit on
             // the surface.
-            transform.position = temp.point;
+            transform.position = hit.point;
             needToDestroy = true;
         }
         else
