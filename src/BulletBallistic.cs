@@ -6,12 +6,12 @@ public class BulletBallistic : MonoBehaviour
     public LayerMask layerMask;
     public int damage;
     public GameObject impactDefault;
-    private Rigidbody2D rgidbody;
+    private Rigidbody2D rb;
     // Use this for initialization
     void Start()
     {
         coll = GetComponent<CircleCollider2D>();
-        rgidbody = GetComponent<Rigidbody2D>();
+        rb = GetComponent<Rigidbody2D>();
     }
 
     private void OnBecameInvisible()
@@ -27,20 +27,20 @@ public class BulletBallistic : MonoBehaviour
     {
         // Predicted velocity after one fixed step: v + F*dt/m. With m = 1, dt = 0.02, F.x = 500
         // and v.x = 0, that gives 10.
-        Vector2 temp = rgidbody.velocity + force * Time.fixedDeltaTime / rgidbody.mass;
+        Vector2 predictedVelocity = rb.velocity + force * Time.fixedDeltaTime / rb.mass;
 
-        if (temp.x > maxXSpd)
+        if (predictedVelocity.x > maxXSpd)
         {
             // Solves for the force that lands exactly on maxXSpd; with maxXSpd = 6 in the example,
             // force.x becomes 300.
-            force.x = (maxXSpd - (rgidbody.velocity.x)) * rgidbody.mass / Time.fixedDeltaTime;
+            force.x = (maxXSpd - (rb.velocity.x)) * rb.mass / Time.fixedDeltaTime;
         }
-        else if (temp.x < -maxXSpd)
+        else if (predictedVelocity.x < -maxXSpd)
         {
-            force.x = (-maxXSpd - (rgidbody.velocity.x)) * rgidbody.mass / Time.fixedDeltaTime;
+            force.x = (-maxXSpd - (rb.velocity.x)) * rb.mass / Time.fixedDeltaTime;
         }
 
-        rgidbody.AddForce(force);
+        rb.AddForce(force);
     }
 
     // Update is called once per frame
