@@ -30,8 +30,8 @@ public class ButtonApplyLanguage : MonoBehaviour {
     public void ChangeLanguageByApply()
     {
         // Loading can fail; on failure nothing is changed and only the warning is shown.
-        bool val = Languages.instance.LoadXmlData(changeLanguage.GetLanguageName());
-        if (val)
+        bool loaded = Languages.instance.LoadXmlData(changeLanguage.GetLanguageName());
+        if (loaded)
         {
             changeLanguage.changed = false;
             warningText.SetActive(false);
