@@ -13,8 +13,8 @@ public class CameraResolution : MonoBehaviour
     {
         // Recomputes only when the window size changes.
         if (Screen.width == ScreenSizeX && Screen.height == ScreenSizeY) return;
-        float ratio = (float)16 / (float)9;
-        float screenRatio = (float)Screen.width / (float)Screen.height;
+        float ratio = 16f / 9f;
+        float screenRatio = (float)Screen.width / Screen.height;
         float freakingFloat = screenRatio / ratio;
         var camera = GetComponent<Camera>();
         // Below 1 the screen is narrower than 16:9, so bars go top and bottom: at 4:3 the value is
