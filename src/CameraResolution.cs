@@ -15,28 +15,28 @@ public class CameraResolution : MonoBehaviour
         if (Screen.width == ScreenSizeX && Screen.height == ScreenSizeY) return;
         float ratio = 16f / 9f;
         float screenRatio = (float)Screen.width / Screen.height;
-        float freakingFloat = screenRatio / ratio;
+        float scaleHeight = screenRatio / ratio;
         var camera = GetComponent<Camera>();
         // Below 1 the screen is narrower than 16:9, so bars go top and bottom: at 4:3 the value is
         // 0.75 and rect.y is 0.125.
-        if (freakingFloat < 1)
+        if (scaleHeight < 1)
         {
             Rect rect = camera.rect;
             rect.width = 1f;
-            rect.height = freakingFloat;
+            rect.height = scaleHeight;
             rect.x = 0;
-            rect.y = (1 - freakingFloat) / 2;
+            rect.y = (1 - scaleHeight) / 2;
             camera.rect = rect;
         }
         else
         {
             // Wider screens get side bars: at 21:9 the value is 1.3125, so the width is about
             // 0.762.
-            float fuckedRatio = 1 / freakingFloat;
+            float scaleWidth = 1 / scaleHeight;
             Rect rect = camera.rect;
-            rect.width = fuckedRatio;
+            rect.width = scaleWidth;
             rect.height = 1;
-            rect.x = (1 - fuckedRatio) / 2;
+            rect.x = (1 - scaleWidth) / 2;
             rect.y = 0;
             camera.rect = rect;
         }
@@ -49,12 +49,11 @@ public class CameraResolution : MonoBehaviour
         // Clears the whole screen to black before each draw so the bars hold no leftover pixels;
         // the rect is then restored.
         if (Application.isEditor) return;
-        Rect wp = Camera.main.rect;
-        Rect nr = new Rect(0, 0, 1, 1);
+        Rect savedRect = Camera.main.rect;
 
-        Camera.main.rect = nr;
+        Camera.main.rect = new Rect(0, 0, 1, 1);
         GL.Clear(true, true, Color.black); // Clear the whole screen 
-        Camera.main.rect = wp;
+        Camera.main.rect = savedRect;
 
     }
 
