@@ -24,8 +24,7 @@ public class ChangeLanguage : MonoBehaviour {
 
     private int SelectLanguageNumber()
     {
-        string str = Languages.instance.currentLanguage;
-        switch (str)
+        switch (Languages.instance.currentLanguage)
         {
             case "English":
                 return 0;
