@@ -14,8 +14,8 @@ public class Continue : MonoBehaviour {
     }
 
     public void Retry() {
-        // Retrying resets the weapon value to 4, at level 1, before the reload.
-        Statisctic.weapon = 4;
+        // Retrying resets the weapon to the default stick, at level 1, before the reload.
+        Statisctic.weapon = (int)Statisctic.Weapon.DefaultStick;
         Statisctic.weaponLevel = 1;
         loadingScreen.SetActive(true);
         StartCoroutine(AsyncLoad(Manager.levelName));
