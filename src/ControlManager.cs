@@ -137,14 +137,14 @@ public class ControlManager : MonoBehaviour
 	/// </summary>
 	public void SaveIni()
 	{
-		float value;
-		masterMixer.GetFloat("SfxVolume", out value);
-		float value2;
-		masterMixer.GetFloat("MusicVolume", out value2);
+		float sfxVolume;
+		masterMixer.GetFloat("SfxVolume", out sfxVolume);
+		float musicVolume;
+		masterMixer.GetFloat("MusicVolume", out musicVolume);
 
 		var builder = new StringBuilder();
-		builder.AppendLine("sfxVolume=" + value);
-		builder.AppendLine("musicVolume=" + value2);
+		builder.AppendLine("sfxVolume=" + sfxVolume);
+		builder.AppendLine("musicVolume=" + musicVolume);
 		builder.AppendLine("forwardKey=" + controlManager.Right.ToString());
 		builder.AppendLine("backwardKey=" + controlManager.Left.ToString());
 		builder.AppendLine("upKey=" + controlManager.Up.ToString());
