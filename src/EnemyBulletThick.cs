@@ -37,19 +37,19 @@ public class EnemyBulletThick : MonoBehaviour
 
         // The cast length equals this frame's travel, so a hit means the bullet would reach that
         // collider before the next frame.
-        RaycastHit2D temphit = Physics2D.BoxCast(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, layerMask);
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, layerMask);
        
-        if (temphit.collider != null)
+        if (hit.collider != null)
         {
-            if (temphit.collider.CompareTag("Player"))
+            if (hit.collider.CompareTag("Player"))
             {
                 // Only colliders tagged Player take damage; any other hit in the layer mask just
                 // stops the bullet.
-                temphit.transform.GetComponent<HealthChild>().Damage(damage, temphit.point);
+                hit.transform.GetComponent<HealthChild>().Damage(damage, hit.point);
             }
             // Snapping to the hit point makes the impact effect spawn on the surface, not at the
             // bullet's old position.
-            transform.position = temphit.point;
+            transform.position = hit.point;
             if (impactDefault != null)
             {
                 Instantiate(impactDefault, transform.position, transform.rotation);
