@@ -36,7 +36,7 @@ public class CollisionDetonatingBullet : MonoBehaviour {
         Destroy(this.gameObject);
     }
 
-    void Shoot(float _angle, bool rotate) {
+    void Shoot(float _angle, bool mirror) {
         GameObject newObject;
         Quaternion rot = transform.rotation;
 
@@ -47,7 +47,7 @@ public class CollisionDetonatingBullet : MonoBehaviour {
         newObject.GetComponent<EnemyBulletThick>().selfGuidedAtSpawn = false;
         newObject.GetComponent<EnemyBulletThick>().speed = speedOfShrapnel;
 
-        if (rotate) {
+        if (mirror) {
             newObject.transform.localScale = new Vector3(-1, 1, 1);
         }
     }
