@@ -46,9 +46,7 @@ public class ExplosionParticles : MonoBehaviour
 
     public Vector3 RandomDirection()
     {
-        Vector3 dir = new Vector3(Random.Range(xMin,xMax), Random.Range(yMin, yMax), 0);
-
-        return dir;
+        return new Vector3(Random.Range(xMin,xMax), Random.Range(yMin, yMax), 0);
     }
 
     // Update is called once per frame

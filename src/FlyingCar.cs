@@ -63,8 +63,7 @@ public class FlyingCar : MonoBehaviour
 
         targetPosEnd = Camera.main.ScreenToWorldPoint(endScreenPos);
 
-        Vector3 t = Camera.main.WorldToScreenPoint(transform.position);
-        Debug.Log(t);
+        Debug.Log(Camera.main.WorldToScreenPoint(transform.position));
     }
 
 
@@ -85,9 +84,7 @@ public class FlyingCar : MonoBehaviour
 
         // e.g. period 2 gives angular frequency pi, one full bob every 2 seconds.
         float t = angularFrequency * elapsedTime;
-        float sinWave = amplitude * Mathf.Sin(t + phase);
-
-        return sinWave;
+        return amplitude * Mathf.Sin(t + phase);
     }
 
     /// <summary>

@@ -94,9 +94,7 @@ public class FlyingCarSniper : MonoBehaviour
         elapsedTime += Time.deltaTime;
 
         float t = angularFrequency * elapsedTime;
-        float sinWave = amplitude * Mathf.Sin(t + phase);
-
-        return sinWave;
+        return amplitude * Mathf.Sin(t + phase);
     }
 
     /// <summary>

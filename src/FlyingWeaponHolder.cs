@@ -57,9 +57,7 @@ public class FlyingWeaponHolder : MonoBehaviour
         elapsedTime += Time.deltaTime;
 
         float t = angularFrequency * elapsedTime;
-        float sinWave = amplitude * Mathf.Sin(t + phase);
-
-        return sinWave;
+        return amplitude * Mathf.Sin(t + phase);
     }
     // Update is called once per frame
     void Update()
