@@ -73,7 +73,7 @@ public class EnemyHealth : MonoBehaviour
 
                 if (corpsesPos != null)
                 {
-                    GameObject corpse = Instantiate(corpses, corpsesPos.position, transform.rotation) as GameObject;
+                    GameObject corpse = Instantiate(corpses, corpsesPos.position, transform.rotation);
 
                     IDeathExplosion explosionInterface = corpse.GetComponent<IDeathExplosion>();
 
@@ -97,7 +97,7 @@ public class EnemyHealth : MonoBehaviour
                 }
                 else
                 {
-                    GameObject corpse = Instantiate(corpses, transform.position, transform.rotation) as GameObject;
+                    GameObject corpse = Instantiate(corpses, transform.position, transform.rotation);
 
                     corpse.transform.localScale = transform.localScale;
 

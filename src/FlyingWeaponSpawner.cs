@@ -30,7 +30,7 @@ public class FlyingWeaponSpawner : MonoBehaviour
         {
             // The new crate is placed one weapon height below in vertical mode, or one width to
             // the left otherwise.
-            GameObject spawned = Instantiate(weaponPrefab, new Vector2(transform.position.x, transform.position.y - heightOfWeapon), transform.rotation) as GameObject;
+            GameObject spawned = Instantiate(weaponPrefab, new Vector2(transform.position.x, transform.position.y - heightOfWeapon), transform.rotation);
 
             // Direction and speed are copied onto the holder before its first Update.
             spawned.GetComponent<FlyingWeaponHolder>().vertical = vertical;
@@ -39,7 +39,7 @@ public class FlyingWeaponSpawner : MonoBehaviour
         }
         else
         {
-            GameObject spawned = Instantiate(weaponPrefab, new Vector2(transform.position.x - widthOfWeapon, transform.position.y), transform.rotation) as GameObject;
+            GameObject spawned = Instantiate(weaponPrefab, new Vector2(transform.position.x - widthOfWeapon, transform.position.y), transform.rotation);
             spawned.GetComponent<FlyingWeaponHolder>().vertical = vertical;
             spawned.GetComponent<FlyingWeaponHolder>().speed = speed;
         }
