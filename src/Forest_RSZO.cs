@@ -58,7 +58,7 @@ public class Forest_RSZO : MonoBehaviour
     private float startDelayCurrent;
 
     
-    private int rocketCountrer;
+    private int rocketCounter;
 
     // Start is called before the first frame update
     void Start()
@@ -216,13 +216,13 @@ public class Forest_RSZO : MonoBehaviour
                         source.Stop();
                         source.Play();
                         delayBetweenShootCurrent = 0;
-                        Fire(rocketCountrer);
-                        rocketCountrer++;
+                        Fire(rocketCounter);
+                        rocketCounter++;
                         // After the fourth rocket the counter wraps to 0 and both post-volley
                         // timers start together.
-                        if (rocketCountrer >= 4)
+                        if (rocketCounter >= 4)
                         {
-                            rocketCountrer = 0;
+                            rocketCounter = 0;
                             firingRockets = false;
                             delayAfterShooting = true;
                             attackAfterShooting = true;
