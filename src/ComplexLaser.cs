@@ -67,30 +67,30 @@ public class ComplexLaser : MonoBehaviour {
 
     void Show() {
         if (!up) {
-            Vector2 temp = lowLaser.position;
-            temp.y += showingSpeed * Time.deltaTime;
-            lowLaser.position = temp;
+            Vector2 laserPos = lowLaser.position;
+            laserPos.y += showingSpeed * Time.deltaTime;
+            lowLaser.position = laserPos;
             // Each segment snaps exactly to the centre once it reaches or passes it, ending the
             // show.
-            if (temp.y >= transform.position.y) {
+            if (laserPos.y >= transform.position.y) {
                 lowLaser.position = transform.position;
                 showing = false;
             }
         } else {
-            Vector2 temp = upLaser.position;
-            temp.y -= showingSpeed * Time.deltaTime;
-            upLaser.position = temp;
-            if (temp.y <= transform.position.y) {
+            Vector2 laserPos = upLaser.position;
+            laserPos.y -= showingSpeed * Time.deltaTime;
+            upLaser.position = laserPos;
+            if (laserPos.y <= transform.position.y) {
                 upLaser.position = transform.position;
                 topLaser.position = transform.position;
                 showing = false;
             }
 
-            temp = topLaser.position;
+            laserPos = topLaser.position;
             // The top segment travels twice as fast so both segments reach the centre together.
-            temp.y -= showingSpeed * Time.deltaTime*2;
-            topLaser.position = temp;
-            if (temp.y <= transform.position.y) {
+            laserPos.y -= showingSpeed * Time.deltaTime*2;
+            topLaser.position = laserPos;
+            if (laserPos.y <= transform.position.y) {
                 upLaser.position = transform.position;
                 topLaser.position = transform.position;
                 showing = false;

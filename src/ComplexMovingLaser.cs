@@ -84,19 +84,19 @@ public class ComplexMovingLaser : MonoBehaviour {
     /// </summary>
     void MoveFromMidToLow() {
         if (movingUp) {
-            Vector2 temp = lowLaser.position;
-            temp.y += showingSpeed * Time.deltaTime;
-            lowLaser.position = temp;
-            if (temp.y >= transform.position.y) {
+            Vector2 laserPos = lowLaser.position;
+            laserPos.y += showingSpeed * Time.deltaTime;
+            lowLaser.position = laserPos;
+            if (laserPos.y >= transform.position.y) {
                 lowLaser.position = transform.position;
                 movingUp = false;
                 waitingToAttack = true;
             }
         } else {
-            Vector2 temp = lowLaser.position;
-            temp.y -= showingSpeed * Time.deltaTime;
-            lowLaser.position = temp;
-            if (temp.y <= lowPos.position.y) {
+            Vector2 laserPos = lowLaser.position;
+            laserPos.y -= showingSpeed * Time.deltaTime;
+            lowLaser.position = laserPos;
+            if (laserPos.y <= lowPos.position.y) {
                 lowLaser.position = lowPos.position;
                 movingUp = true;
                 waitingToAttack = true;
@@ -110,40 +110,40 @@ public class ComplexMovingLaser : MonoBehaviour {
     /// </summary>
     void MoveFromMidToTop() {
         if (movingUp) {
-            Vector2 temp = upLaser.position;
-            temp.y += showingSpeed * Time.deltaTime;
-            upLaser.position = temp;
-            if (temp.y >= upPos.position.y) {
+            Vector2 laserPos = upLaser.position;
+            laserPos.y += showingSpeed * Time.deltaTime;
+            upLaser.position = laserPos;
+            if (laserPos.y >= upPos.position.y) {
                 upLaser.position = upPos.position;
                 topLaser.position = topPos.position;
                 movingUp = false;
                 waitingToAttack = true;
             }
 
-            temp = topLaser.position;
-            temp.y += showingSpeed * Time.deltaTime * 2;
-            topLaser.position = temp;
-            if (temp.y >= topPos.position.y) {
+            laserPos = topLaser.position;
+            laserPos.y += showingSpeed * Time.deltaTime * 2;
+            topLaser.position = laserPos;
+            if (laserPos.y >= topPos.position.y) {
                 upLaser.position = upPos.position;
                 topLaser.position = topPos.position;
                 movingUp = false;
                 waitingToAttack = true;
             }
         } else {
-            Vector2 temp = upLaser.position;
-            temp.y -= showingSpeed * Time.deltaTime;
-            upLaser.position = temp;
-            if (temp.y <= transform.position.y) {
+            Vector2 laserPos = upLaser.position;
+            laserPos.y -= showingSpeed * Time.deltaTime;
+            upLaser.position = laserPos;
+            if (laserPos.y <= transform.position.y) {
                 upLaser.position = transform.position;
                 topLaser.position = transform.position;
                 movingUp = true;
                 waitingToAttack = true;
             }
 
-            temp = topLaser.position;
-            temp.y -= showingSpeed * Time.deltaTime * 2;
-            topLaser.position = temp;
-            if (temp.y <= transform.position.y) {
+            laserPos = topLaser.position;
+            laserPos.y -= showingSpeed * Time.deltaTime * 2;
+            topLaser.position = laserPos;
+            if (laserPos.y <= transform.position.y) {
                 upLaser.position = transform.position;
                 topLaser.position = transform.position;
                 movingUp = true;
