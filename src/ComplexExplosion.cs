@@ -89,21 +89,21 @@ public class ComplexExplosion : MonoBehaviour, IDeathExplosion {
                 canDoSound = false;
             }
 
-            GameObject newGO = Instantiate(GetRandomExplosionHalfed(), GetRandomPosition(), transform.rotation);
-            if(newGO.GetComponent<ParticleSystemRenderer>() != null) {
-                newGO.GetComponent<ParticleSystemRenderer>().sortingOrder = sortingLayer;
+            GameObject burst = Instantiate(GetRandomExplosionHalfed(), GetRandomPosition(), transform.rotation);
+            if(burst.GetComponent<ParticleSystemRenderer>() != null) {
+                burst.GetComponent<ParticleSystemRenderer>().sortingOrder = sortingLayer;
             }
             // Every explosion prefab must carry a SpriteRenderer or this throws.
-            newGO.GetComponent<SpriteRenderer>().sortingOrder = sortingLayer;
+            burst.GetComponent<SpriteRenderer>().sortingOrder = sortingLayer;
 
             // The final, larger explosion draws one sorting order above the small bursts.
             if (numberOfExplosions <= 0) {
                 stopped = true;
-                GameObject newGO2 = Instantiate(GetRandomExplosion(), transform.position, transform.rotation);
-                if (newGO2.GetComponent<ParticleSystemRenderer>() != null) {
-                    newGO2.GetComponent<ParticleSystemRenderer>().sortingOrder = sortingLayer+1;
+                GameObject finalExplosion = Instantiate(GetRandomExplosion(), transform.position, transform.rotation);
+                if (finalExplosion.GetComponent<ParticleSystemRenderer>() != null) {
+                    finalExplosion.GetComponent<ParticleSystemRenderer>().sortingOrder = sortingLayer+1;
                 }
-                newGO2.GetComponent<SpriteRenderer>().sortingOrder = sortingLayer+1;
+                finalExplosion.GetComponent<SpriteRenderer>().sortingOrder = sortingLayer+1;
 
                 // Destroy is deferred to the end of the frame, so spawning corpses below still
                 // uses this transform.
@@ -115,8 +115,8 @@ public class ComplexExplosion : MonoBehaviour, IDeathExplosion {
                 }
 
                 if (corpses != null) {
-                    GameObject newObj = Instantiate(corpses, transform.position, transform.rotation);
-                    newObj.transform.localScale = transform.localScale;
+                    GameObject corpse = Instantiate(corpses, transform.position, transform.rotation);
+                    corpse.transform.localScale = transform.localScale;
                 }
 
 
