@@ -69,12 +69,12 @@ public class ChasePlayerCamera : MonoBehaviour {
         lastPosY = _pos.y;
     }
 
-    public void ChangeXFreeze(bool _bool) {
-        xFreeze = _bool;
+    public void ChangeXFreeze(bool _freeze) {
+        xFreeze = _freeze;
     }
 
-    public void ChangeYFreeze(bool _bool) {
-        yFreeze = _bool;
+    public void ChangeYFreeze(bool _freeze) {
+        yFreeze = _freeze;
     }
 
     public void ChangeYHeading(float _heading) {
