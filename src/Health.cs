@@ -21,7 +21,7 @@ public class Health : MonoBehaviour
 
     private float lastHitTime;
 
-    private float currentTime;
+    private float timeSinceLastHit;
 
     // Start is called before the first frame update
     void Start()
@@ -85,10 +85,10 @@ public class Health : MonoBehaviour
             }
             else
             {
-                currentTime = Time.timeSinceLevelLoad - lastHitTime;
+                timeSinceLastHit = Time.timeSinceLevelLoad - lastHitTime;
                 // Hit sound is rate-limited to once per 0.05 s so multi-hit weapons don't restart
                 // it every frame.
-                if (source != null && currentTime >= 0.05)
+                if (source != null && timeSinceLastHit >= 0.05)
                 {
                     lastHitTime = Time.timeSinceLevelLoad;
                     source.Play();
