@@ -33,18 +33,18 @@ public class HealthChild : MonoBehaviour
     {
         // The two S weapon types use their own multiplier in place of the general one; results
         // truncate, e.g. 0.5 * 3 = 1.
-        int shotgun = (int)(multiplier * _amount);
+        int damage = (int)(multiplier * _amount);
 
         if (_weaponType == WeaponType.S_Weapon_0)
         {
-            shotgun = (int)(_amount * shotgunMultipier1);
+            damage = (int)(_amount * shotgunMultipier1);
         }
         if (_weaponType == WeaponType.S_Weapon_1)
         {
-            shotgun = (int)(_amount * shotgunMultipier2);
+            damage = (int)(_amount * shotgunMultipier2);
         }
 
-        health.Damage(shotgun);
+        health.Damage(damage);
     }
 
     public void Damage(int _amount)
