@@ -61,13 +61,12 @@ public class GetGroundAngle : MonoBehaviour
 
             //check left
             slopeOrigin.x = slopeOrigin.x - boxCollider.size.x;
-            // Left check reuses the right-check variable; after moving by the full width the
-            // origin is the left edge.
-            hitSlopeRight = Physics2D.Raycast(slopeOrigin, Vector2.down, 1f, layerMask);
+            // After moving by the full width the origin is the left edge.
+            hitSlopeLeft = Physics2D.Raycast(slopeOrigin, Vector2.down, 1f, layerMask);
             // A miss keeps the previous side value rather than clearing it.
-            if (hitSlopeRight.collider != null)
+            if (hitSlopeLeft.collider != null)
             {
-                if (hitSlopeRight.normal != whatIsFlat)
+                if (hitSlopeLeft.normal != whatIsFlat)
                 {
                     isOnSlopeLeft = true;
                 }
