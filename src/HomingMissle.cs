@@ -27,8 +27,8 @@ public class HomingMissle : MonoBehaviour
         if(firstStage == true){
             // Stage one steers toward the point above the player at maxHeight, so the missile
             // climbs before chasing.
-            Vector2 target2 = new Vector2(target.position.x,maxHeight);
-            Vector2 direction = (Vector2)target2 - rb.position;
+            Vector2 climbTarget = new Vector2(target.position.x,maxHeight);
+            Vector2 direction = climbTarget - rb.position;
  
             direction.Normalize();
  
@@ -39,7 +39,7 @@ public class HomingMissle : MonoBehaviour
            
             rb.angularVelocity = -rotateAmount * rotateSpeed;
             rb.velocity= transform.up * speed;
-                float distanceByX = target2.x - rb.position.x;
+                float distanceByX = climbTarget.x - rb.position.x;
  
             // Only horizontal distance is checked; the missile switches to chasing within 1 unit
             // of the player's x, at any height.
