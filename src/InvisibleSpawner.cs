@@ -83,9 +83,9 @@ public class InvisibleSpawner : MonoBehaviour
              // A new random delay between min and max is drawn after every spawn.
              delayMaxCurrent = Random.Range(spawnDelayMin,spawnDelayMax);
         delayCurrent =0;
-       GameObject go2 = Instantiate(go,transform.position,transform.rotation);
+       GameObject crawler = Instantiate(go,transform.position,transform.rotation);
        // The prefab must have a RoofCrawler component.
-       go2.GetComponent<RoofCrawler>().dirX = dirX;   
+       crawler.GetComponent<RoofCrawler>().dirX = dirX;   
         }  
         }
        

@@ -65,9 +65,9 @@ public class InvisibleSpawnerCrowler : MonoBehaviour
          
              delayMaxCurrent = Random.Range(spawnDelayMin,spawnDelayMax);
         delayCurrent =0;
-       GameObject go2 = Instantiate(go,transform.position,transform.rotation);
+       GameObject runner = Instantiate(go,transform.position,transform.rotation);
       // The prefab must have an AI_Runner component.
-      go2.GetComponent<AI_Runner>().dirX = dirX;
+      runner.GetComponent<AI_Runner>().dirX = dirX;
 
 
         }  
