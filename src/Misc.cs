@@ -50,8 +50,8 @@ public class Misc : MonoBehaviour
             Destroy(gameObject);
             if (corpses != null)
             {
-                GameObject cor = Instantiate(corpses, transform.position, transform.rotation);
-                cor.transform.localScale = transform.localScale;
+                GameObject corpse = Instantiate(corpses, transform.position, transform.rotation);
+                corpse.transform.localScale = transform.localScale;
             }
             Instantiate(go, pos.position, pos.rotation);
             if (dropWeapon)
