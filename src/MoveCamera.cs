@@ -10,7 +10,7 @@ public class MoveCamera : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        Vector2 temp = new Vector2(Input.GetAxis("Horizontal") * spd, Input.GetAxis("Vertical") * spd);
-        transform.Translate(temp * Time.deltaTime);
+        Vector2 move = new Vector2(Input.GetAxis("Horizontal") * spd, Input.GetAxis("Vertical") * spd);
+        transform.Translate(move * Time.deltaTime);
     }
 }
