@@ -4,15 +4,15 @@ public class MiscForestCamera : MonoBehaviour {
 	public GameObject go = null;
 	public Sprite darkCam = null;
 	public SpriteRenderer spRenderer = null;
-	bool check = true;
+	bool spriteSwapPending = true;
 
 	private void Update () {
-		if(check == true){
+		if(spriteSwapPending == true){
 			// Unity's == null also holds once the object is destroyed.
 			if(go == null){
 				spRenderer.sprite = darkCam;
 				// Swap the sprite only once.
-				check = false;
+				spriteSwapPending = false;
 			}
 		}
 	}
