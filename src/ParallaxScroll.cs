@@ -51,8 +51,7 @@ public class ParallaxScroll : MonoBehaviour {
         offsetY = Camera.main.transform.position.y - lastPos.y;
         y += scrollSpeedY * offsetY*uvHeight;
 
-        Vector2 v = new Vector2(x, y);
-        textureRenderer.sharedMaterial.SetTextureOffset("_MainTex", v);
+        textureRenderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(x, y));
 
         lastPos = Camera.main.transform.position;
     }
