@@ -77,8 +77,8 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
 
     float healthLastFrame;
 
-    float attackAnimationLenghtMax;
-    float attackAnimationLenghtCurrent;
+    float attackAnimationLengthMax;
+    float attackAnimationLengthCurrent;
 
     Health health;
 
@@ -145,7 +145,7 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
                 // If no clip has this name the length stays 0 and every attack ends on its first
                 // frame.
                 case "Hell_Hound_Jump":
-                    attackAnimationLenghtMax = clip.length;
+                    attackAnimationLengthMax = clip.length;
                     break;
             }
         }
@@ -165,14 +165,13 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
         anim.SetBool("Attacking", false);
         afterJumpRun = true;
         afterJumpRunTime = 0f;
-        attackAnimationLenghtCurrent = 0f;
+        attackAnimationLengthCurrent = 0f;
     }
 
     //checks if there is an obstacle in the way
     bool IsObstacleInTheWay(Vector2 _destination)
     {
-        bool isObstacle;
-        Vector2 sourcePostion = new Vector2(transform.position.x, transform.position.y + 1f);
+        Vector2 sourcePosition = new Vector2(transform.position.x, transform.position.y + 1f);
 
         // Cast length is the x distance to the target; height is ignored, with the capsule raised
         // 1 unit.
@@ -188,9 +187,7 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
         Vector2 castDirection = new Vector2(direction, 0);
         
 
-        isObstacle = Physics2D.CapsuleCast(sourcePostion, sizeOfRaycastingShape, CapsuleDirection2D.Vertical, 0, castDirection, Mathf.Abs(distance), layerObstacles);
-
-        return isObstacle;
+        return Physics2D.CapsuleCast(sourcePosition, sizeOfRaycastingShape, CapsuleDirection2D.Vertical, 0, castDirection, Mathf.Abs(distance), layerObstacles);
     }
 
     //check if can reach the player based on distance
@@ -250,9 +247,9 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
     {
         RaycastHit2D hitR;
         RaycastHit2D hitL;
-        Vector2 sourcePostion = new Vector2(transform.position.x, transform.position.y + 1f);
+        Vector2 sourcePosition = new Vector2(transform.position.x, transform.position.y + 1f);
         
-        hitR = Physics2D.CapsuleCast(sourcePostion, sizeOfRaycastingShape, CapsuleDirection2D.Vertical, 0, Vector2.right, 10, layerPlayerObstacles);
+        hitR = Physics2D.CapsuleCast(sourcePosition, sizeOfRaycastingShape, CapsuleDirection2D.Vertical, 0, Vector2.right, 10, layerPlayerObstacles);
         if (hitR.collider != null)
         {
             // The player is matched by object name, so a renamed player object will never be
@@ -265,7 +262,7 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
             }
         }
         
-        hitL = Physics2D.CapsuleCast(sourcePostion, sizeOfRaycastingShape, CapsuleDirection2D.Vertical, 0, Vector2.left, 10, layerPlayerObstacles);
+        hitL = Physics2D.CapsuleCast(sourcePosition, sizeOfRaycastingShape, CapsuleDirection2D.Vertical, 0, Vector2.left, 10, layerPlayerObstacles);
         if (hitL.collider != null)
         {
             if (hitL.transform.name == "Player")
@@ -552,11 +549,11 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
                 AttackJump();
 
                 // The timer ends the attack even if the StopAttack animation event never fires.
-                attackAnimationLenghtCurrent += Time.deltaTime;
-                if (attackAnimationLenghtCurrent >= attackAnimationLenghtMax)
+                attackAnimationLengthCurrent += Time.deltaTime;
+                if (attackAnimationLengthCurrent >= attackAnimationLengthMax)
                 {
                     StopAttack();
-                    attackAnimationLenghtCurrent = 0;
+                    attackAnimationLengthCurrent = 0;
                 }
             }
 
