@@ -31,7 +31,7 @@ public class JoystickSetup : MonoBehaviour
     Text buttonText;
 
     /// <summary>
-    /// Last joystick button captured by GetJostickButton; CheckIfKeyAlreadyInUse compares against
+    /// Last joystick button captured by GetJoystickButton; CheckIfKeyAlreadyInUse compares against
     /// it.
     /// </summary>
     KeyCode newKey;
@@ -346,7 +346,7 @@ public class JoystickSetup : MonoBehaviour
             // A cancel on the same frame as a joystick press binds nothing.
             else if (ListenForJoystickButton())
             {
-                GetJostickButton(buttonListeningName);
+                GetJoystickButton(buttonListeningName);
             }
         }
 
@@ -444,7 +444,7 @@ public class JoystickSetup : MonoBehaviour
         return false;
     }
 
-    void GetJostickButton(string keyName)
+    void GetJoystickButton(string keyName)
     {
 
         // Every button down this frame is checked in order, so with several pressed the highest
