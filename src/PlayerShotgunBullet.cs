@@ -17,10 +17,10 @@ public class PlayerShotgunBullet : MonoBehaviour
 
     void Detonate()
     {
-        float asd = angles.Length;
+        float angleCount = angles.Length;
         // The middle index is floor(Length / 2), which is 2 for both 4 and 5 angles. That pellet
         // flies exactly, and the others get up to ±additionalRandomAngle of jitter.
-        int middle = Mathf.FloorToInt(asd / 2);
+        int middle = Mathf.FloorToInt(angleCount / 2);
 
         for (int i = 0; i < angles.Length; i++)
         {
