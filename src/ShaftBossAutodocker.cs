@@ -28,25 +28,25 @@ public class ShaftBossAutodocker : MonoBehaviour
 
     public void SpawnSmoke()
     {
-        Vector2 tempPos;
-        tempPos = firePosLight.position;
+        Vector2 smokePos;
+        smokePos = firePosLight.position;
         // Spaces smokes evenly down to the floor: 6 units high with 3 smokes places them 2, 4 and
         // 6 below the fire point.
-        float dirY = Mathf.Abs(firePosLight.position.y - floorLight.position.y)/numberOfSmokes;
+        float stepY = Mathf.Abs(firePosLight.position.y - floorLight.position.y)/numberOfSmokes;
         for(int i = 0; i< numberOfSmokes; i++)
         {
             // The first smoke is one step below the fire point, the last on the floor level.
-            tempPos.y -= dirY;
-            GameObject newSmoke = Instantiate(smoke, tempPos, transform.rotation);
+            smokePos.y -= stepY;
+            GameObject newSmoke = Instantiate(smoke, smokePos, transform.rotation);
             newSmoke.transform.parent = transform;
         }
 
-        tempPos = firePosDark.position;
-        dirY = Mathf.Abs(firePosDark.position.y - floorDark.position.y) / numberOfSmokes;
+        smokePos = firePosDark.position;
+        stepY = Mathf.Abs(firePosDark.position.y - floorDark.position.y) / numberOfSmokes;
         for (int i = 0; i < numberOfSmokes; i++)
         {
-            tempPos.y -= dirY;
-            GameObject newSmoke = Instantiate(smoke, tempPos, transform.rotation);
+            smokePos.y -= stepY;
+            GameObject newSmoke = Instantiate(smoke, smokePos, transform.rotation);
             newSmoke.transform.parent = transform;
         }
     }
