@@ -30,8 +30,8 @@ public class RSZO_Rocket_vertical : MonoBehaviour
         {
             pos.y = detonatingPointY;
             Instantiate(explosion, explosionPos.position, explosionPos.rotation);
-            GameObject tempSound = Instantiate(explosionSound, explosionPos.position, explosionPos.rotation);
-            tempSound.GetComponent<SelfDestroySound>().SetUpSound(explosionClip, false);
+            GameObject sound = Instantiate(explosionSound, explosionPos.position, explosionPos.rotation);
+            sound.GetComponent<SelfDestroySound>().SetUpSound(explosionClip, false);
             Destroy(gameObject);
             // The marker is no longer a child, so it must be destroyed separately.
             Destroy(pointer);
