@@ -14,12 +14,12 @@ public class ShaftBossCleanerGun : MonoBehaviour
     {
         // The right gun keeps its own rotation; the left one is forced to 180 degrees so it fires
         // the opposite way.
-        Quaternion _rot = transform.rotation;
+        Quaternion rot = transform.rotation;
         if (!right)
         {
-            _rot = Quaternion.Euler(0f, 0f, 180);
+            rot = Quaternion.Euler(0f, 0f, 180);
         }
-        GameObject bullet = Instantiate(bulletGO, transform.position, _rot);
+        GameObject bullet = Instantiate(bulletGO, transform.position, rot);
         // Self-guiding is turned off here so the bullet flies straight along its spawn rotation.
         bullet.GetComponent<EnemyBulletSelfAngled>().selfGuidedAtSpawn = false;
         bullet.GetComponent<EnemyBulletSelfAngled>().speed = bulletSpeed;
