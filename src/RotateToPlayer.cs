@@ -6,7 +6,7 @@ using UnityEngine;
 public class RotateToPlayer : MonoBehaviour
 {
     float distance;
-    bool revertedScale;
+    bool showingLeft;
     public Sprite right;
     public Sprite left;
     public SpriteRenderer spRenderer;
@@ -25,20 +25,20 @@ public class RotateToPlayer : MonoBehaviour
         // At or left of the player's X uses the right sprite.
         if(distance <= 0)
         {
-            // revertedScale starts false, so the right sprite is assumed at start and only changes
+            // showingLeft starts false, so the right sprite is assumed at start and only changes
             // are written.
-            if (revertedScale)
+            if (showingLeft)
             {
                 spRenderer.sprite = right;
-                revertedScale = false;
+                showingLeft = false;
             }
         }
         else
         {
-            if (!revertedScale)
+            if (!showingLeft)
             {
                 spRenderer.sprite = left;
-                revertedScale = true;
+                showingLeft = true;
             }
         }
     }
