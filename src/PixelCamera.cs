@@ -55,14 +55,14 @@ public class PixelCamera : MonoBehaviour
         actualWidth = renderWidth * zoom;
 
         //set camera dimension
-        Rect tempRect = cam.rect;
+        Rect viewport = cam.rect;
 
-        tempRect.width = (float)actualWidth / (float)Screen.width;
-        tempRect.height = (float)actualHeight / (float)Screen.height;
+        viewport.width = (float)actualWidth / Screen.width;
+        viewport.height = (float)actualHeight / Screen.height;
         // Centres the viewport and leaves bars around it.
-        tempRect.x = (1 - tempRect.width) / 2;
-        tempRect.y = (1 - tempRect.height) / 2;
+        viewport.x = (1 - viewport.width) / 2;
+        viewport.y = (1 - viewport.height) / 2;
 
-        cam.rect = tempRect;
+        cam.rect = viewport;
     }
 }
