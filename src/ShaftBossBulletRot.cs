@@ -34,11 +34,11 @@ public class ShaftBossBulletRot : MonoBehaviour
 
     public void StartAll()
     {
-        ShaftBossBulletRotChild[] tr = GetComponentsInChildren<ShaftBossBulletRotChild>();
+        ShaftBossBulletRotChild[] children = GetComponentsInChildren<ShaftBossBulletRotChild>();
 
-        foreach (var v in tr)
+        foreach (var child in children)
         {
-            v.Starting();
+            child.Starting();
         }
     }
 
@@ -48,8 +48,8 @@ public class ShaftBossBulletRot : MonoBehaviour
     /// </summary>
     private void MoveToStartingPos()
     {
-        transform.position = Vector2.MoveTowards((Vector2)transform.position, (Vector2)exitPos.position, startSpeed * Time.deltaTime);
-        if (Mathf.Abs(Vector2.Distance((Vector2)transform.position, (Vector2)exitPos.position)) < minXDelta)
+        transform.position = Vector2.MoveTowards(transform.position, exitPos.position, startSpeed * Time.deltaTime);
+        if (Mathf.Abs(Vector2.Distance(transform.position, exitPos.position)) < minXDelta)
         {
             starting = false;
             StartAll();
