@@ -149,7 +149,7 @@ public class ShaftBossPhase1 : MonoBehaviour
             {
                 correctCoord = Manager.player.transform.position.x + gun2XCorrection;
             }
-            gunHolder.transform.position = Vector2.MoveTowards((Vector2)gunHolder.transform.position, new Vector2(correctCoord, gunHolder.transform.position.y), speedChase * Time.deltaTime);
+            gunHolder.transform.position = Vector2.MoveTowards(gunHolder.transform.position, new Vector2(correctCoord, gunHolder.transform.position.y), speedChase * Time.deltaTime);
             if (Mathf.Abs(correctCoord - gunHolder.transform.position.x) <= minDeltaToFire)
             {
                 firingPause = true;
@@ -162,7 +162,7 @@ public class ShaftBossPhase1 : MonoBehaviour
 
     private void DockRoofGun()
     {
-        gunHolder.transform.position = Vector2.MoveTowards((Vector2)gunHolder.transform.position, new Vector2(dockingPos.position.x, gunHolder.transform.position.y), speedDocking * Time.deltaTime);
+        gunHolder.transform.position = Vector2.MoveTowards(gunHolder.transform.position, new Vector2(dockingPos.position.x, gunHolder.transform.position.y), speedDocking * Time.deltaTime);
         if (Mathf.Abs(dockingPos.position.x - gunHolder.transform.position.x) <= minDeltaToFire)
         {
             currentPhase = 2;

@@ -104,7 +104,7 @@ public class ShaftBossPhase3 : MonoBehaviour
     {
         if (dangerRapidFireWasShown)
         {
-            gunHolder.transform.position = Vector2.MoveTowards((Vector2)gunHolder.transform.position, new Vector2(dockingPos.position.x, gunHolder.transform.position.y), speedDocking * Time.deltaTime);
+            gunHolder.transform.position = Vector2.MoveTowards(gunHolder.transform.position, new Vector2(dockingPos.position.x, gunHolder.transform.position.y), speedDocking * Time.deltaTime);
             if (Mathf.Abs(dockingPos.position.x - gunHolder.transform.position.x) <= minDeltaToTarget)
             {
                 source.Play();
@@ -127,7 +127,7 @@ public class ShaftBossPhase3 : MonoBehaviour
 
     private void RapidFire()
     {
-        gunHolder.transform.position = Vector2.MoveTowards((Vector2)gunHolder.transform.position, new Vector2(endFirePos.position.x, gunHolder.transform.position.y), speed * Time.deltaTime);
+        gunHolder.transform.position = Vector2.MoveTowards(gunHolder.transform.position, new Vector2(endFirePos.position.x, gunHolder.transform.position.y), speed * Time.deltaTime);
         if (Mathf.Abs(endFirePos.position.x - gunHolder.transform.position.x) <= minDeltaToTarget)
         {
             docker.autoDocking = true;

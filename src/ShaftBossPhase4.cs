@@ -86,7 +86,7 @@ public class ShaftBossPhase4 : MonoBehaviour
         }
         else
         {
-            gunHolder.transform.position = Vector2.MoveTowards((Vector2)gunHolder.transform.position, new Vector2(dockingPos.position.x, gunHolder.transform.position.y), speed * Time.deltaTime);
+            gunHolder.transform.position = Vector2.MoveTowards(gunHolder.transform.position, new Vector2(dockingPos.position.x, gunHolder.transform.position.y), speed * Time.deltaTime);
             // The position checks below still run on the frame docking is reached, so a bulletPos
             // at or past the dock still fires.
             if (Mathf.Abs(dockingPos.position.x - gunHolder.transform.position.x) <= minDeltaToFire)
