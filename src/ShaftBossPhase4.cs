@@ -158,7 +158,7 @@ public class ShaftBossPhase4 : MonoBehaviour
         listOfBullets.Add(bullet);
     }
 
-    private void WaitinfForBullets()
+    private void WaitForBullets()
     {
         if (endOfBullets)
         {
@@ -174,9 +174,9 @@ public class ShaftBossPhase4 : MonoBehaviour
             // Assumed done unless a bullet is still alive. The handoff happens on the next frame
             // after a clean check.
             endOfBullets = true;
-            foreach (var v in listOfBullets)
+            foreach (var bullet in listOfBullets)
             {
-                if (v != null)
+                if (bullet != null)
                 {
                     endOfBullets = false;
                 }
@@ -197,7 +197,7 @@ public class ShaftBossPhase4 : MonoBehaviour
                 DockRoofGun();
                 break;
             case 1:
-                WaitinfForBullets();
+                WaitForBullets();
                 break;
         }
     }
