@@ -140,17 +140,17 @@ public class ShaftBossPhase1 : MonoBehaviour
         }
         else
         {
-            float correctCoord;
+            float targetX;
             if (fireCounter % 2 == 0)
             {
-                correctCoord = Manager.player.transform.position.x + gun1XCorrection;
+                targetX = Manager.player.transform.position.x + gun1XCorrection;
             }
             else
             {
-                correctCoord = Manager.player.transform.position.x + gun2XCorrection;
+                targetX = Manager.player.transform.position.x + gun2XCorrection;
             }
-            gunHolder.transform.position = Vector2.MoveTowards(gunHolder.transform.position, new Vector2(correctCoord, gunHolder.transform.position.y), speedChase * Time.deltaTime);
-            if (Mathf.Abs(correctCoord - gunHolder.transform.position.x) <= minDeltaToFire)
+            gunHolder.transform.position = Vector2.MoveTowards(gunHolder.transform.position, new Vector2(targetX, gunHolder.transform.position.y), speedChase * Time.deltaTime);
+            if (Mathf.Abs(targetX - gunHolder.transform.position.x) <= minDeltaToFire)
             {
                 firingPause = true;
                 firingPauseTimeCurrent = 0f;
@@ -199,11 +199,11 @@ public class ShaftBossPhase1 : MonoBehaviour
         bossShaft.currentPhase = 1;
         bossShaft.pauseBetweenPhases = true;
         bossShaft.phaseEnabled = false;
-        foreach (var v in fireWallList)
+        foreach (var fire in fireWallList)
         {
-            if (v != null)
+            if (fire != null)
             {
-                v.GetComponent<ShaftBossFloorFire>().DestroyFire();
+                fire.GetComponent<ShaftBossFloorFire>().DestroyFire();
             }
 
         }
