@@ -13,7 +13,7 @@ public class RegistratorMessage : MonoBehaviour
     Image messageImage;
     Image noteImage;
     bool coroutineInAction;
-    bool needToBreakCouroutine;
+    bool needToBreakCoroutine;
 
     // Start is called before the first frame update
     void Start()
@@ -37,19 +37,19 @@ public class RegistratorMessage : MonoBehaviour
         maxTime = _lifeTime;
         // Yields once so an older coroutine still typing can see the break flag below.
         yield return null;
-        // Waits until the running coroutine notices needToBreakCouroutine and clears
+        // Waits until the running coroutine notices needToBreakCoroutine and clears
         // coroutineInAction.
         while (coroutineInAction)
         {
-            needToBreakCouroutine = true;
+            needToBreakCoroutine = true;
             yield return null;
         }
         // Goes to Length inclusive so the final Substring shows the whole message.
         for (int i = 0; i < message.Length + 1; i++)
         {
-            if(needToBreakCouroutine)
+            if(needToBreakCoroutine)
             {
-                needToBreakCouroutine = false;
+                needToBreakCoroutine = false;
                 coroutineInAction = false;
                 yield break;
             }
@@ -60,9 +60,9 @@ public class RegistratorMessage : MonoBehaviour
         }
         while (currentTime < maxTime)
         {
-            if (needToBreakCouroutine)
+            if (needToBreakCoroutine)
             {
-                needToBreakCouroutine = false;
+                needToBreakCoroutine = false;
                 coroutineInAction = false;
                 yield break;
             }
