@@ -83,9 +83,9 @@ public class ShaftMiniBossBullet : MonoBehaviour
 
     void LookAtTarget(Vector3 _target)
     {
-        Vector3 temp = _target - transform.position;
-        temp.Normalize();
-        float zRot = Mathf.Atan2(temp.y, temp.x) * Mathf.Rad2Deg;
+        Vector3 dir = _target - transform.position;
+        dir.Normalize();
+        float zRot = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0, 0, zRot);
 
     }
