@@ -57,7 +57,7 @@ public class ShaftMiniboss : MonoBehaviour
     public bool phase3Active;
     public bool phase4Active;
     public bool phase5Active;
-    int tempInt;
+    int lastSafeLane;
 
     public Health health;
     public HealthChild healthChild;
@@ -242,19 +242,19 @@ public class ShaftMiniboss : MonoBehaviour
     /// </summary>
     void RandomLaserFire(bool _additional)
     {
-        int rnd = UnityEngine.Random.Range(0, 3);
+        int safeLane = UnityEngine.Random.Range(0, 3);
 
         // A repeat of last time's pick is bumped to the next lane, wrapping 2 to 0, so the same
         // lane is never picked twice in a row; lane 0 is therefore more likely after a 2.
-        if (rnd == tempInt)
+        if (safeLane == lastSafeLane)
         {
-            rnd++;
-            if (rnd >= 3)
+            safeLane++;
+            if (safeLane >= 3)
             {
-                rnd = 0;
+                safeLane = 0;
             }
         }
-        switch (rnd)
+        switch (safeLane)
         {
             case 0:
                 // In phase 4 only the ball spawner matching the safe lane runs.
@@ -294,7 +294,7 @@ public class ShaftMiniboss : MonoBehaviour
                 lasers[1].SetMeUp(2, 4);
                 break;
         }
-        tempInt = rnd;
+        lastSafeLane = safeLane;
     }
 
     void SpawnBulletsPhase1()
@@ -304,10 +304,10 @@ public class ShaftMiniboss : MonoBehaviour
         // s: 2.0, 2.1 and so on up to 2.5, so the bullets leave one after another.
         for (int i = 0; i < 6; i++)
         {
-            GameObject temp = Instantiate(bulletPrefab, bulletStart[i].position, Quaternion.identity);
-            temp.GetComponent<ShaftMiniBossBullet>().SetMeUp(bulletMiddle[i].position, 2 + addDelay);
+            GameObject bullet = Instantiate(bulletPrefab, bulletStart[i].position, Quaternion.identity);
+            bullet.GetComponent<ShaftMiniBossBullet>().SetMeUp(bulletMiddle[i].position, 2 + addDelay);
             addDelay += 0.1f;
-            temp.transform.parent = parentOfDestroyable.transform;
+            bullet.transform.parent = parentOfDestroyable.transform;
         }
     }
 
@@ -364,10 +364,10 @@ public class ShaftMiniboss : MonoBehaviour
         currentPhase = _phase;
         // GetComponentsInChildren skips inactive children by default, so hazards that are switched
         // off survive the phase change.
-        ShaftMinibossDestroyByCommand[] temp = parentOfDestroyable.GetComponentsInChildren<ShaftMinibossDestroyByCommand>();
-        foreach(ShaftMinibossDestroyByCommand obj in temp)
+        ShaftMinibossDestroyByCommand[] hazards = parentOfDestroyable.GetComponentsInChildren<ShaftMinibossDestroyByCommand>();
+        foreach(ShaftMinibossDestroyByCommand hazard in hazards)
         {
-            obj.DestroyMe();
+            hazard.DestroyMe();
         }
     }
 
