@@ -14,7 +14,7 @@ public class PlayerShooter : MonoBehaviour
     public Transform wholePlayer;
     public bool canShoot;
     public bool burstIsActive;
-    float currentShootDealy;
+    float currentShootDelay;
     float currentBurstDelay;
     float superModeLifeTimeCurrent;
     public PlayerController playerController;
@@ -51,7 +51,7 @@ public class PlayerShooter : MonoBehaviour
 
         // Runs the full switch to slot 4 first, which resets the timers. The weapon, its slot, the
         // avatar, the recoil and the level are then overwritten from Statisctic.
-        ChangeWeapon(4);
+        ChangeWeapon((int)Statisctic.Weapon.DefaultStick);
 
         weaponInHands = playerWeapon.weapons[Statisctic.weapon];
         currentWeapon = lastWeapon = Statisctic.weapon;
@@ -107,7 +107,7 @@ public class PlayerShooter : MonoBehaviour
 
     public void SetDefaultWeapon()
     {
-        ChangeWeapon(4);
+        ChangeWeapon((int)Statisctic.Weapon.DefaultStick);
     }
     /// <summary>
     /// Picking a weapon with the same name as the one in hands upgrades it, and any other weapon
@@ -166,7 +166,7 @@ public class PlayerShooter : MonoBehaviour
 
         setTextToInfoWeapon.SetNewText(weaponInHands.weaponName);
 
-        currentShootDealy = 0;
+        currentShootDelay = 0;
         burstIsActive = false;
         currentNumberOfShotsInBurst = 0;
         currentBurstDelay = 0;
@@ -196,18 +196,18 @@ public class PlayerShooter : MonoBehaviour
     {
         // The bar drains from full to empty: with max 10 and current 2.5 the fill is 0.75. Below
         // level 3 the fill is forced to 0.
-        float temp = superModeLifeTimeCurrent / superModeLifeTimeMax;
-        temp = 1 - temp;
+        float fill = superModeLifeTimeCurrent / superModeLifeTimeMax;
+        fill = 1 - fill;
         if (weaponLevel < 3)
         {
-            temp = 0;
+            fill = 0;
             WeaponLevelInfo.movingOut = false;
         }
         else
         {
             WeaponLevelInfo.movingOut = true;
         }
-        weaponLevelInfo.superWeaponImage.fillAmount = temp;
+        weaponLevelInfo.superWeaponImage.fillAmount = fill;
     }
 
 
@@ -243,16 +243,16 @@ public class PlayerShooter : MonoBehaviour
             {
                 // The cooldown does not count during a burst, so the next interval starts only
                 // after the burst ends.
-                currentShootDealy += Time.deltaTime;
-                if (currentShootDealy > weaponInHands.shootingSpeed)
+                currentShootDelay += Time.deltaTime;
+                if (currentShootDelay > weaponInHands.shootingSpeed)
                 {
 
                     // Subtracting keeps the leftover time, so the average rate holds at one shot
                     // per shootingSpeed. With 0.2 and an accumulated 0.23, 0.03 carries over.
-                    currentShootDealy -= weaponInHands.shootingSpeed;
-                    if (currentShootDealy < 0) //if delta time is too big
+                    currentShootDelay -= weaponInHands.shootingSpeed;
+                    if (currentShootDelay < 0) //if delta time is too big
                     {
-                        currentShootDealy = 0;
+                        currentShootDelay = 0;
                     }
                     canShoot = true;
 
