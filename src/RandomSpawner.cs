@@ -115,7 +115,7 @@ public class RandomSpawner : MonoBehaviour
             }
             else
             {
-                randomVal -= (int)probs[i];
+                randomVal -= probs[i];
             }
         }
 
