@@ -138,10 +138,10 @@ public class RandomSpawner : MonoBehaviour
         float camHeight = Camera.main.ScreenToWorldPoint(new Vector3(0, Camera.main.pixelHeight, 0)).y
             - Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).y;
 
-        RaycastHit2D[] hit = Physics2D.RaycastAll(leftPos.position, Vector2.up,  camHeight, layerMaskRandomSpawner);
-        int num = 0;
+        RaycastHit2D[] hits = Physics2D.RaycastAll(leftPos.position, Vector2.up,  camHeight, layerMaskRandomSpawner);
+        int count = 0;
 
-        foreach (RaycastHit2D h in hit)
+        foreach (RaycastHit2D h in hits)
         {
             //If ceiling or pit - return empty array
             if (h.collider.CompareTag("BlockSpawn"))
@@ -152,25 +152,25 @@ public class RandomSpawner : MonoBehaviour
 
             if (h.collider != null && !h.collider.CompareTag("NonSpawnable"))
             {
-                num++;
+                count++;
             }
         }
 
         // First pass counts, second fills, so the array holds exactly the accepted hits in ray
         // order.
-        Vector2[] pos = new Vector2[num];
-        num = 0;
+        Vector2[] pos = new Vector2[count];
+        count = 0;
 
-        foreach (RaycastHit2D h in hit)
+        foreach (RaycastHit2D h in hits)
         {
             if (h.collider != null && !h.collider.CompareTag("NonSpawnable"))
             {
-                Vector2 offsetY = h.point;
+                Vector2 spawnPos = h.point;
                 // Lifted by borningOffsetY so the enemy does not start inside the floor.
-                offsetY.y += borningOffsetY;
+                spawnPos.y += borningOffsetY;
 
-                pos[num] = offsetY;
-                num++;
+                pos[count] = spawnPos;
+                count++;
             }                 
         }
 
@@ -182,10 +182,10 @@ public class RandomSpawner : MonoBehaviour
         float camHeight = Camera.main.ScreenToWorldPoint(new Vector3(0, Camera.main.pixelHeight, 0)).y
             - Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).y;
 
-        RaycastHit2D[] hit = Physics2D.RaycastAll(rightPos.position, Vector2.up,  camHeight, layerMaskRandomSpawner);
-        int num = 0;
+        RaycastHit2D[] hits = Physics2D.RaycastAll(rightPos.position, Vector2.up,  camHeight, layerMaskRandomSpawner);
+        int count = 0;
 
-        foreach (RaycastHit2D h in hit)
+        foreach (RaycastHit2D h in hits)
         {
             //If ceiling or pit - return empty array
             if (h.collider.CompareTag("BlockSpawn"))
@@ -195,22 +195,22 @@ public class RandomSpawner : MonoBehaviour
 
             if (h.collider != null && !h.collider.CompareTag("NonSpawnable"))
             {
-                num++;
+                count++;
             }
         }
 
-        Vector2[] pos = new Vector2[num];
-        num = 0;
+        Vector2[] pos = new Vector2[count];
+        count = 0;
 
-        foreach (RaycastHit2D h in hit)
+        foreach (RaycastHit2D h in hits)
         {
             if (h.collider != null && !h.collider.CompareTag("NonSpawnable"))
             {
-                Vector2 offsetY = h.point;
-                offsetY.y += borningOffsetY;
+                Vector2 spawnPos = h.point;
+                spawnPos.y += borningOffsetY;
 
-                pos[num] = offsetY;
-                num++;
+                pos[count] = spawnPos;
+                count++;
             }                 
         }
 
