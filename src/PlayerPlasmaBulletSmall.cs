@@ -78,11 +78,11 @@ public class PlayerPlasmaBulletSmall : MonoBehaviour
                     // This cast starts from the position after this frame's move, so it sweeps the
                     // stretch ahead of the bullet.
                     hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, miscMask);
-                    foreach (RaycastHit2D hit in hitMisc)
+                    foreach (RaycastHit2D miscHit in hitMisc)
                     {
-                        if (hit.collider != null && !miscHitted)
+                        if (miscHit.collider != null && !miscHitted)
                         {
-                            hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                            miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                             miscHitted = true;
                         }
                     }
@@ -96,11 +96,11 @@ public class PlayerPlasmaBulletSmall : MonoBehaviour
                 if (!miscHitted)
                 {
                     hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, miscMask);
-                    foreach (RaycastHit2D hit in hitMisc)
+                    foreach (RaycastHit2D miscHit in hitMisc)
                     {
-                        if (hit.collider != null && !miscHitted)
+                        if (miscHit.collider != null && !miscHitted)
                         {
-                            hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                            miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                             miscHitted = true;
                         }
                     }
@@ -114,11 +114,11 @@ public class PlayerPlasmaBulletSmall : MonoBehaviour
             if (!miscHitted)
             {
                 hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, miscMask);
-                foreach (RaycastHit2D hit in hitMisc)
+                foreach (RaycastHit2D miscHit in hitMisc)
                 {
-                    if (hit.collider != null && !miscHitted)
+                    if (miscHit.collider != null && !miscHitted)
                     {
-                        hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                        miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                         miscHitted = true;
                     }
                 }

@@ -76,11 +76,11 @@ public class PlayerShotgunBulletOne : MonoBehaviour
                     if (!miscHitted)
                     {
                         hitMisc = Physics2D.BoxCastAll(hit.point - offset, sizeOfRaycastingShape, 0, transform.right, offset.magnitude, miscMask);
-                        foreach (RaycastHit2D hit in hitMisc)
+                        foreach (RaycastHit2D miscHit in hitMisc)
                         {
-                            if (hit.collider != null && !miscHitted)
+                            if (miscHit.collider != null && !miscHitted)
                             {
-                                hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                                miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                                 miscHitted = true;
                             }
                         }
@@ -94,11 +94,11 @@ public class PlayerShotgunBulletOne : MonoBehaviour
                     if (!miscHitted)
                     {
                         hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, miscMask);
-                        foreach (RaycastHit2D hit in hitMisc)
+                        foreach (RaycastHit2D miscHit in hitMisc)
                         {
-                            if (hit.collider != null && !miscHitted)
+                            if (miscHit.collider != null && !miscHitted)
                             {
-                                hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                                miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                                 miscHitted = true;
                             }
                         }
@@ -117,11 +117,11 @@ public class PlayerShotgunBulletOne : MonoBehaviour
                 if (!miscHitted)
                 {
                     hitMisc = Physics2D.BoxCastAll(hit.point - offset, sizeOfRaycastingShape, 0, transform.right, offset.magnitude, miscMask);
-                    foreach (RaycastHit2D hit in hitMisc)
+                    foreach (RaycastHit2D miscHit in hitMisc)
                     {
-                        if (hit.collider != null && !miscHitted)
+                        if (miscHit.collider != null && !miscHitted)
                         {
-                            hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                            miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                             miscHitted = true;
                         }
                     }
@@ -136,11 +136,11 @@ public class PlayerShotgunBulletOne : MonoBehaviour
             {
 
                 hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, miscMask);
-                foreach (RaycastHit2D hit in hitMisc)
+                foreach (RaycastHit2D miscHit in hitMisc)
                 {
-                    if (hit.collider != null && !miscHitted)
+                    if (miscHit.collider != null && !miscHitted)
                     {
-                        hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                        miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                         miscHitted = true;
                     }
                 }

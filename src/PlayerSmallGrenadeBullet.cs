@@ -81,11 +81,11 @@ public class PlayerSmallGrenadeBullet : MonoBehaviour
             if (!miscHitted)
             {
                 hitMisc = Physics2D.BoxCastAll(hit.point - offset, sizeOfRaycastingShape, 0, transform.right, offset.magnitude, miscMask);
-                foreach (RaycastHit2D hit in hitMisc)
+                foreach (RaycastHit2D miscHit in hitMisc)
                 {
-                    if (hit.collider != null && !miscHitted)
+                    if (miscHit.collider != null && !miscHitted)
                     {
-                        hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                        miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                         miscHitted = true;
                     }
                 }
@@ -98,11 +98,11 @@ public class PlayerSmallGrenadeBullet : MonoBehaviour
             if (!miscHitted)
             {
                 hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0, transform.right, speed * Time.deltaTime, miscMask);
-                foreach (RaycastHit2D hit in hitMisc)
+                foreach (RaycastHit2D miscHit in hitMisc)
                 {
-                    if (hit.collider != null && !miscHitted)
+                    if (miscHit.collider != null && !miscHitted)
                     {
-                        hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
+                        miscHit.collider.gameObject.GetComponent<Misc>().Damage(damage);
                         miscHitted = true;
                     }
                 }
