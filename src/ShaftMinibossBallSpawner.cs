@@ -55,16 +55,16 @@ public class ShaftMinibossBallSpawner : MonoBehaviour
             // plasma, and after the reset to 0 they run plain, plain, plain, plasma.
             if (currentPlasmaBallNumber < plasmaBallNumber)
             {
-                GameObject temp = Instantiate(ballPrefab, transform.position, transform.rotation);
-                temp.GetComponent<ShaftMinibossBall>().SetUpFlyer(dirX, destroyPosX.transform.position.x);
-                temp.transform.parent = destroyableParent.transform;
+                GameObject ball = Instantiate(ballPrefab, transform.position, transform.rotation);
+                ball.GetComponent<ShaftMinibossBall>().SetUpFlyer(dirX, destroyPosX.transform.position.x);
+                ball.transform.parent = destroyableParent.transform;
             }
             else
             {
                 currentPlasmaBallNumber = 0;
-                GameObject temp = Instantiate(plasmaBallPrefab, transform.position, transform.rotation);
-                temp.GetComponent<ShaftMinibossPlasmaBall>().SetUpFlyer(dirX, destroyPosX.transform.position.x, startPosX.position.x, finishPosX.position.x);
-                temp.transform.parent = destroyableParent.transform;
+                GameObject plasmaBall = Instantiate(plasmaBallPrefab, transform.position, transform.rotation);
+                plasmaBall.GetComponent<ShaftMinibossPlasmaBall>().SetUpFlyer(dirX, destroyPosX.transform.position.x, startPosX.position.x, finishPosX.position.x);
+                plasmaBall.transform.parent = destroyableParent.transform;
             }
         }
     }

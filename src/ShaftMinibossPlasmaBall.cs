@@ -50,9 +50,9 @@ public class ShaftMinibossPlasmaBall : MonoBehaviour
                 if (transform.position.x >= xPosToStart)
                 {
                     starting = false;
-                    foreach(ShaftMinibossPlasmaBallChild temp in childrens)
+                    foreach(ShaftMinibossPlasmaBallChild child in childrens)
                     {
-                        temp.isStarted = true;
+                        child.isStarted = true;
                     }
                 }
             }
@@ -61,9 +61,9 @@ public class ShaftMinibossPlasmaBall : MonoBehaviour
                 if (transform.position.x <= xPosToStart)
                 {
                     starting = false;
-                    foreach (ShaftMinibossPlasmaBallChild temp in childrens)
+                    foreach (ShaftMinibossPlasmaBallChild child in childrens)
                     {
-                        temp.isStarted = true;
+                        child.isStarted = true;
                     }
                 }
             }
@@ -75,9 +75,9 @@ public class ShaftMinibossPlasmaBall : MonoBehaviour
                 if (transform.position.x >= xPosToFinish)
                 {
                     finishing = false;
-                    foreach (ShaftMinibossPlasmaBallChild temp in childrens)
+                    foreach (ShaftMinibossPlasmaBallChild child in childrens)
                     {
-                        temp.finishing = true;
+                        child.finishing = true;
                     }
                 }
             }
@@ -86,9 +86,9 @@ public class ShaftMinibossPlasmaBall : MonoBehaviour
                 if (transform.position.x <= xPosToFinish)
                 {
                     finishing = false;
-                    foreach (ShaftMinibossPlasmaBallChild temp in childrens)
+                    foreach (ShaftMinibossPlasmaBallChild child in childrens)
                     {
-                        temp.finishing = true;
+                        child.finishing = true;
                     }
                 }
             }

@@ -32,9 +32,9 @@ public class ShaftMinibossRoborSpawner : MonoBehaviour
 
     void Spawn()
     {
-        GameObject temp = Instantiate(enemyPrefab, spawnPos.position, Quaternion.identity);
-        temp.GetComponent<Shaft_Miniboss_Runner_To>().SetMeUp(dirX, stopPos.position.x);
-        temp.transform.parent = destroyableParent.transform;
+        GameObject enemy = Instantiate(enemyPrefab, spawnPos.position, Quaternion.identity);
+        enemy.GetComponent<Shaft_Miniboss_Runner_To>().SetMeUp(dirX, stopPos.position.x);
+        enemy.transform.parent = destroyableParent.transform;
     }
 
     public void OpenDoor()
