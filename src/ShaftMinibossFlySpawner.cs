@@ -23,8 +23,7 @@ public class ShaftMinibossFlySpawner : MonoBehaviour
             if(currentDelay >= maxDelay)
             {
                 currentDelay = 0;
-                GameObject temp = Instantiate(prefab, transform.position, transform.rotation);
-                spawnedGO = temp;
+                spawnedGO = Instantiate(prefab, transform.position, transform.rotation);
             }
         }
     }
