@@ -14,7 +14,7 @@ public class ShittingMissle : MonoBehaviour
 
 	public float spawnTimeMaxNormal, spawnTimeMaxEasy;
 	private float lifeTimeCurrent;
-	private float spawnTimeCurren;
+	private float spawnTimeCurrent;
 	private Vector2 pos;
 
 	public GameObject bullet;
@@ -69,10 +69,10 @@ public class ShittingMissle : MonoBehaviour
 			Destroy(gameObject);
 		}
 
-		spawnTimeCurren += Time.deltaTime;
-		if (spawnTimeCurren >= spawnTimeMax)
+		spawnTimeCurrent += Time.deltaTime;
+		if (spawnTimeCurrent >= spawnTimeMax)
 		{
-			spawnTimeCurren = 0;
+			spawnTimeCurrent = 0;
 			SpawnBullet();
 		}
 
