@@ -27,10 +27,10 @@ public class Shrapnel : MonoBehaviour
 
 	private void Shoot(float _angle)
 	{
-		Quaternion angle = this.transform.rotation;
+		Quaternion rotation = this.transform.rotation;
 		// The rotation is replaced outright, so the object's own rotation has no effect; angles
 		// are absolute z-degrees.
-		angle = Quaternion.Euler(0,0,_angle);
-		Instantiate(bulletPrefab, this.transform.position, angle);
+		rotation = Quaternion.Euler(0,0,_angle);
+		Instantiate(bulletPrefab, this.transform.position, rotation);
 	}
 }
