@@ -5,14 +5,14 @@ public class SnapToPixel : MonoBehaviour
 {
     private PixelCamera cam;
 
-    private float d;
+    private float pixelSize;
 
     private void Start()
     {
         cam = GetComponentInChildren<PixelCamera>();
 
         // The world size of one pixel, for example 1/16 = 0.0625.
-        d = 1f / cam.pixelsPerUnit;
+        pixelSize = 1f / cam.pixelsPerUnit;
     }
 
     void LateUpdate()
@@ -20,7 +20,7 @@ public class SnapToPixel : MonoBehaviour
         Vector3 pos = transform.position;
         // Removes the remainder so the camera lands on a pixel grid. % keeps the sign, so negative
         // positions snap toward zero.
-        Vector3 pPos = new Vector3(pos.x - (pos.x % d), pos.y - (pos.y % d), pos.z);
+        Vector3 pPos = new Vector3(pos.x - (pos.x % pixelSize), pos.y - (pos.y % pixelSize), pos.z);
         cam.transform.position = pPos;
     }
 }
