@@ -155,9 +155,7 @@ public class SoundOptions : MonoBehaviour
 
     private float DecibelToLinear(float dB)
     {
-        float linear = Mathf.Pow(10.0f, dB / 20.0f);
-
-        return linear;
+        return Mathf.Pow(10.0f, dB / 20.0f);
     }
     #endregion
 

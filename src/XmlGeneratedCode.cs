@@ -208,8 +208,7 @@ public class Serializator
 	public static ActionContainer DeXml(TextAsset _asset){
 		Type[] inputTypesList = { typeof(DialogueActionXML), typeof(CameraActionXML), typeof(SpawnActionXML), typeof(ActivateDirectorActionXML) };
 		XmlSerializer serializer = new XmlSerializer(typeof(ActionContainer), inputTypesList);
-		ActionContainer temp = (ActionContainer)serializer.Deserialize(XmlReader.Create(new StringReader(_asset.text), SafeReaderSettings()));
-		return temp;
+		return (ActionContainer)serializer.Deserialize(XmlReader.Create(new StringReader(_asset.text), SafeReaderSettings()));
 	}
 
 	private static XmlReaderSettings SafeReaderSettings(){
