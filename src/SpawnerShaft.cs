@@ -72,7 +72,7 @@ public class SpawnerShaft : MonoBehaviour {
         spawning = false;
         delayAfterOpening = true;
         spawnDelay = 0f;
-        GameObject enemy = Instantiate(enemyPrefab, spawnPos.position, Quaternion.identity) as GameObject;
+        GameObject enemy = Instantiate(enemyPrefab, spawnPos.position, Quaternion.identity);
         // While this reference is alive, Update starts no new delay. Unity's null check turns true
         // once the enemy is destroyed.
         spawnedChild = enemy;

@@ -64,7 +64,7 @@ public class SpawnerShaftEndless : MonoBehaviour {
         // starts counting on the following frame.
         spawning = false;
         spawnDelay = 0f;
-        GameObject enemy = Instantiate(enemyPrefab, spawnPos.position, Quaternion.identity) as GameObject;
+        GameObject enemy = Instantiate(enemyPrefab, spawnPos.position, Quaternion.identity);
         enemy.GetComponent<AI_Runner>().dirX = dirX;
 
     }
