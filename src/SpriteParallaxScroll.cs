@@ -43,8 +43,7 @@ public class SpriteParallaxScroll : MonoBehaviour {
         }
         offsetY = Camera.main.transform.position.y - lastPos.y;
         y += scrollSpeedY * offsetY * textureHeight;
-        Vector2 xd = new Vector2(x, y);
-        textureRenderer.sharedMaterial.SetTextureOffset("_MainTex", xd);
+        textureRenderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(x, y));
         lastPos = Camera.main.transform.position;
 
     }
