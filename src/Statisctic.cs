@@ -19,7 +19,7 @@ public class Statisctic : MonoBehaviour {
     void Start () {
         // These statics outlive scenes, but every instance's Start resets weapon and weaponLevel.
         // livesLost and timeT are not reset.
-        weapon = 4;
+        weapon = (int)Weapon.DefaultStick;
         weaponLevel = 1;
     }
 }
