@@ -9,11 +9,11 @@ public class StumpParticlesHolder : MonoBehaviour {
 		// All children are collected first, because unparenting one shifts the indices of the
 		// rest.
 		allChilds = new Transform[this.transform.childCount];
-		int index = this.transform.childCount;
-		for (int i = 0; i < index; i++) {
+		int childCount = this.transform.childCount;
+		for (int i = 0; i < childCount; i++) {
 			allChilds [i] = this.transform.GetChild (i);
 		}
-		for (int i = 0; i < index; i++) {
+		for (int i = 0; i < childCount; i++) {
 			allChilds [i].parent = null;
 		}
 		// The detached children survive the holder's destruction.
