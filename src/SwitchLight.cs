@@ -27,9 +27,9 @@ public class SwitchLight : MonoBehaviour {
 	
 	public void SwitchLights(bool _isLightEnabled) {
 
-        foreach(TrainWindowLightChild go in childs)
+        foreach(TrainWindowLightChild window in childs)
         {
-            go.SwitchLight(_isLightEnabled);
+            window.SwitchLight(_isLightEnabled);
         }
     }
 
