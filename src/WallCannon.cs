@@ -85,22 +85,22 @@ public class WallCannon : MonoBehaviour
             anim2.SetBool("Shoot", true);
         }
 
-        GameObject temp;
+        GameObject bullet;
 
-        Quaternion tempQ = transform.rotation;
+        Quaternion rotation = transform.rotation;
 
         // An exact scale of 1 means the turret faces the other way, so bullets are turned 180
         // degrees. Any other scale keeps the turret's own rotation.
         if (transform.localScale.x == 1)
         {
-            tempQ = Quaternion.Euler(0f, 0f, 180f);
+            rotation = Quaternion.Euler(0f, 0f, 180f);
         }
 
-        temp = Instantiate(bulletPrefab, _pos, tempQ);
+        bullet = Instantiate(bulletPrefab, _pos, rotation);
 
         // Set before the speed so the bullet flies straight along its spawn angle.
-        temp.GetComponent<EnemyBulletSelfAngled>().selfGuidedAtSpawn = false;
-        temp.GetComponent<EnemyBulletSelfAngled>().SetSpeed(bulletSpeed);
+        bullet.GetComponent<EnemyBulletSelfAngled>().selfGuidedAtSpawn = false;
+        bullet.GetComponent<EnemyBulletSelfAngled>().SetSpeed(bulletSpeed);
     }
 	
 	// Update is called once per frame
