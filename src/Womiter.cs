@@ -25,10 +25,10 @@ public class Womiter : MonoBehaviour
 
     public void Fire()
     {
-        GameObject temp = Instantiate(bullet, firePos.transform.position, Quaternion.identity);
-        temp.GetComponent<Rigidbody2D>().gravityScale = gravityScale;
+        GameObject newBullet = Instantiate(bullet, firePos.transform.position, Quaternion.identity);
+        newBullet.GetComponent<Rigidbody2D>().gravityScale = gravityScale;
         // The bullet leaves flat, and gravityScale gives it its drop.
-        temp.GetComponent<Rigidbody2D>().velocity = new Vector2(throwPower * sign, 0);
+        newBullet.GetComponent<Rigidbody2D>().velocity = new Vector2(throwPower * sign, 0);
     }
 
     // Update is called once per frame

@@ -68,9 +68,9 @@ public class WomiterMultiple : MonoBehaviour
     /// </summary>
     public void Fire()
     {
-        float tempPower = 0;
-        float tempPowerCopy = 0;
-        float tempY = 0;
+        float midPower = 0;
+        float power = 0;
+        float yAdd = 0;
 
         // Only the first three bullets get their own settings. Extra bullets repeat the right
         // bullet's values.
@@ -78,38 +78,38 @@ public class WomiterMultiple : MonoBehaviour
         {
             if (i == 0)
             {
-                tempPower = Random.Range(minThrowPower, maxThrowPower);
-                tempPowerCopy = tempPower;
+                midPower = Random.Range(minThrowPower, maxThrowPower);
+                power = midPower;
 
-                tempY = midY;
+                yAdd = midY;
             }
 
             if (i == 1)
             {
                 // The side powers are offsets from the middle bullet's power. For example, a
                 // middle of 5 with a left offset of 1 gives 4.
-                tempPowerCopy = tempPower - Random.Range(minThrowPowerLeft, maxThrowPowerLeft);
+                power = midPower - Random.Range(minThrowPowerLeft, maxThrowPowerLeft);
 
-                tempY = leftY;
+                yAdd = leftY;
             }
 
             if (i == 2)
             {
-                tempPowerCopy = tempPower + Random.Range(minThrowPowerRight, maxThrowPowerRight);
+                power = midPower + Random.Range(minThrowPowerRight, maxThrowPowerRight);
 
-                tempY = rightY;
+                yAdd = rightY;
             }
 
-            Throw(tempPowerCopy, tempY);
+            Throw(power, yAdd);
         }
     }
 
     private void Throw(float _power, float _yAdd)
     {
-        GameObject temp = Instantiate(bullet, firePos.transform.position, Quaternion.identity);
-        temp.GetComponent<Rigidbody2D>().gravityScale = gravityScale;
+        GameObject newBullet = Instantiate(bullet, firePos.transform.position, Quaternion.identity);
+        newBullet.GetComponent<Rigidbody2D>().gravityScale = gravityScale;
         // sign sets the facing. _yAdd is the initial upward speed.
-        temp.GetComponent<Rigidbody2D>().velocity = new Vector2(_power * sign, _yAdd);
+        newBullet.GetComponent<Rigidbody2D>().velocity = new Vector2(_power * sign, _yAdd);
     }
 
     // Update is called once per frame
