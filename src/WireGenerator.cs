@@ -67,80 +67,80 @@ public class WireGenerator : MonoBehaviour
             for (int x = 0; x < width; x++)
             {
                 //search direction
-                string temp = "_";
+                string spriteName = "_";
 
                 if (maze[x, y].up)
                 {
-                    temp += "U";
+                    spriteName += "U";
                 }
 
                 if (maze[x, y].right)
                 {
-                    temp += "R";
+                    spriteName += "R";
                 }
 
                 if (maze[x, y].down)
                 {
-                    temp += "D";
+                    spriteName += "D";
                 }
 
                 if (maze[x, y].left)
                 {
-                    temp += "L";
+                    spriteName += "L";
                 }
 
                 if (maze[x, y].all)
                 {
                     // A fully connected cell uses one of two variants, "_F_0" or "_F_1".
-                    temp = "_F_" + Random.Range(0, 2);
+                    spriteName = "_F_" + Random.Range(0, 2);
                 }
 
                 // Border cells are skipped here. The loops below place the edge and corner pieces
                 // instead.
                 if (x != 0 && y != 0 && x != width - 1 && y != height - 1)
                 {
-                    GameObject g = Instantiate(Resources.Load("SpritePrefabs/" + temp)) as GameObject;
+                    GameObject tile = Instantiate(Resources.Load("SpritePrefabs/" + spriteName)) as GameObject;
                     // Rows go downward, so y = 3 sits at -1.5.
-                    g.transform.position = new Vector2(x * xSize, y * -ySize);
+                    tile.transform.position = new Vector2(x * xSize, y * -ySize);
                 }
             }
         }
 
         for (int y = 1; y < height - 1; y++)
         {
-            GameObject g = Instantiate(Resources.Load("SpritePrefabs/Corner_L")) as GameObject;
-            g.transform.position = new Vector2(0, y * -ySize);
+            GameObject tile = Instantiate(Resources.Load("SpritePrefabs/Corner_L")) as GameObject;
+            tile.transform.position = new Vector2(0, y * -ySize);
         }
 
         for (int y = 1; y < height - 1; y++)
         {
-            GameObject g = Instantiate(Resources.Load("SpritePrefabs/Corner_R")) as GameObject;
-            g.transform.position = new Vector2((width - 1) * xSize, y * -ySize);
+            GameObject tile = Instantiate(Resources.Load("SpritePrefabs/Corner_R")) as GameObject;
+            tile.transform.position = new Vector2((width - 1) * xSize, y * -ySize);
         }
 
         for (int x = 1; x < width - 1; x++)
         {
-            GameObject g = Instantiate(Resources.Load("SpritePrefabs/Corner_U")) as GameObject;
-            g.transform.position = new Vector2(x * xSize, 0);
+            GameObject tile = Instantiate(Resources.Load("SpritePrefabs/Corner_U")) as GameObject;
+            tile.transform.position = new Vector2(x * xSize, 0);
         }
 
         for (int x = 1; x < width - 1; x++)
         {
-            GameObject g = Instantiate(Resources.Load("SpritePrefabs/Corner_D")) as GameObject;
-            g.transform.position = new Vector2(x * xSize, (height - 1) * -ySize);
+            GameObject tile = Instantiate(Resources.Load("SpritePrefabs/Corner_D")) as GameObject;
+            tile.transform.position = new Vector2(x * xSize, (height - 1) * -ySize);
         }
 
-        GameObject b = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
-        b.transform.position = new Vector2(0, 0);
+        GameObject cornerTile = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
+        cornerTile.transform.position = new Vector2(0, 0);
 
-        b = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
-        b.transform.position = new Vector2(0, (height - 1) * -ySize);
+        cornerTile = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
+        cornerTile.transform.position = new Vector2(0, (height - 1) * -ySize);
 
-        b = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
-        b.transform.position = new Vector2((width - 1) * xSize, (height - 1) * -ySize);
+        cornerTile = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
+        cornerTile.transform.position = new Vector2((width - 1) * xSize, (height - 1) * -ySize);
 
-        b = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
-        b.transform.position = new Vector2((width - 1) * xSize, 0);
+        cornerTile = Instantiate(Resources.Load("SpritePrefabs/Empty")) as GameObject;
+        cornerTile.transform.position = new Vector2((width - 1) * xSize, 0);
     }
 
     /// <summary>
@@ -201,27 +201,27 @@ public class WireGenerator : MonoBehaviour
             maze[_x, _y].down = Random.value > 0.5f ? true : false;
         }
 
-        int temp = 0;
+        int links = 0;
 
         if (maze[_x, _y].up)
         {
-            temp++;
+            links++;
         }
         if (maze[_x, _y].down)
         {
-            temp++;
+            links++;
         }
         if (maze[_x, _y].left)
         {
-            temp++;
+            links++;
         }
         if (maze[_x, _y].right)
         {
-            temp++;
+            links++;
         }
         // Cells with fewer than 2 links would be dead ends or empty, so they become crosses. This
         // can leave the right and bottom neighbours' sides out of step.
-        if (temp < 2)
+        if (links < 2)
         {
             maze[_x, _y].up = true;
             maze[_x, _y].right = true;
