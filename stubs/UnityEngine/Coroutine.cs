@@ -161,7 +161,7 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
-                if (current is IEnumerator nested && !(current is CustomYieldInstruction && !((IEnumerator)current).MoveNext()))
+                if (current is IEnumerator nested && !(current is CustomYieldInstruction && !nested.MoveNext()))
                 {
                     stack.Push(nested);
                     continue;
