@@ -205,13 +205,13 @@ public static partial class Scenes
         laser.GetComponent<PlayerBullet>().speed = 30f;
         GameObject plasma = Projectile("Plasma", impact, typeof(PlayerPlasmaBulletSmall));
         GameObject grenade = Projectile("Grenade", impact, typeof(Animator), typeof(PlayerSmallGrenadeBullet));
-        PlayerSmallGrenadeBullet g = grenade.GetComponent<PlayerSmallGrenadeBullet>();
-        g.anim = grenade.GetComponent<Animator>();
-        g.nameOfAnimation = "Spin";
-        g.randomSpawn = 0.1f;
-        g.randomAngle = 5f;
-        g.randomSpeed = 2f;
-        g.damage = 3;
+        PlayerSmallGrenadeBullet grenadeBullet = grenade.GetComponent<PlayerSmallGrenadeBullet>();
+        grenadeBullet.anim = grenade.GetComponent<Animator>();
+        grenadeBullet.nameOfAnimation = "Spin";
+        grenadeBullet.randomSpawn = 0.1f;
+        grenadeBullet.randomAngle = 5f;
+        grenadeBullet.randomSpeed = 2f;
+        grenadeBullet.damage = 3;
         GameObject shotgun = Shotgun(impact, WeaponType.S_Weapon_0, -10f, -5f, 0f, 5f, 10f);
         GameObject shotgun2 = Shotgun(impact, WeaponType.S_Weapon_1, -15f, -10f, -5f, 0f, 5f, 10f, 15f);
         return new[]
