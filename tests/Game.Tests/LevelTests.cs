@@ -66,11 +66,11 @@ public abstract class LevelTest : GameTest
     }
 }
 
-// J08-J14, J16: the forest level, built by the example's scene builders and driven by frames.
+// The forest level, built by the example's scene builders and driven by frames.
 public class LevelTests : LevelTest
 {
     [Fact]
-    public void J08_PlayerRunsTurnsCrouchesAndJumpsWithTheBoundKeys()
+    public void PlayerRunsTurnsCrouchesAndJumpsWithTheBoundKeys()
     {
         StartLevel();
         Assert.Equal("Player", Manager.player.name);
@@ -107,7 +107,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void J09_WeaponsFireAtTheirRateWhereAimedAndShowOnTheHud()
+    public void WeaponsFireAtTheirRateWhereAimedAndShowOnTheHud()
     {
         StartLevel();
         Assert.InRange(Fire(120).Count, 5, 7);
@@ -143,7 +143,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void J10_ShotsKillEnemiesAndBreakPropsThatDropWeapons()
+    public void ShotsKillEnemiesAndBreakPropsThatDropWeapons()
     {
         StartLevel();
         GameObject prop = Crate(new Vector3(2f, 0f, 0f), new Vector2(1f, 1f)).gameObject;
@@ -182,7 +182,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void J11_ShotWeaponBoxDropsAPickupThatGivesItsWeapon()
+    public void ShotWeaponBoxDropsAPickupThatGivesItsWeapon()
     {
         StartLevel();
         Hero.position = new Vector3(13.5f, 0f, 0f);
@@ -230,7 +230,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void J12_KilledPlayerLeavesACorpseThenGameOverEndsAtTheStart()
+    public void KilledPlayerLeavesACorpseThenGameOverEndsAtTheStart()
     {
         StartLevel();
         Health health = Manager.player.GetComponent<Health>();
@@ -256,7 +256,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void J13_PauseMenuStopsThePlayerUntilResumedAndExitsToStart()
+    public void PauseMenuStopsThePlayerUntilResumedAndExitsToStart()
     {
         StartLevel();
         Press("Escape");
@@ -287,7 +287,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void J14_TouchedSignShowsItsMessageAndANotePausesUntilClosed()
+    public void TouchedSignShowsItsMessageAndANotePausesUntilClosed()
     {
         StartLevel();
         Hold("A", 45);
@@ -306,7 +306,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void J16_CameraFollowsThePlayerForwardOnly()
+    public void CameraFollowsThePlayerForwardOnly()
     {
         StartLevel();
         Transform camera = Camera.main.transform;
@@ -321,7 +321,7 @@ public class LevelTests : LevelTest
         Assert.Empty(Host.errors);
     }
 
-    // The rules under those jobs.
+    // The rules under those tests.
 
     [Fact]
     public void JumpOnlyFromTheGround()
