@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J22-J26: crawlers, the hell hound, missiles, enemy projectiles and enemy deaths, each built as
+// Crawlers, the hell hound, missiles, enemy projectiles and enemy deaths, each built as
 // its scene or prefab would be and driven through frames. Difficulty 2 keeps the inspector numbers.
 public class EnemyDeathTests : GameTest
 {
@@ -68,7 +68,7 @@ public class EnemyDeathTests : GameTest
         return crawler;
     }
 
-    // J22
+    // Crawlers
     [Fact]
     public void UndergroundSpawnerWakesWhenSeenAndItsCrawlerTurnsAtTheReturn()
     {
@@ -198,7 +198,7 @@ public class EnemyDeathTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // J23
+    // The hell hound
     static HellHoundAI Hound(Vector3 position, float jumpLength)
     {
         GameObject go = Scenes.Make("HellHound", null, typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D), typeof(Health), typeof(AI_basic), typeof(HellHoundAI));
@@ -306,7 +306,7 @@ public class EnemyDeathTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // J24
+    // Missiles
     [Fact]
     public void BazookerWaitsToBeSeenThenItsRocketHomesOnThePlayer()
     {
@@ -421,7 +421,7 @@ public class EnemyDeathTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // J25
+    // Enemy projectiles
     [Fact]
     public void EnemyBulletsHurtThePlayerAndStopAtWalls()
     {
@@ -616,7 +616,7 @@ public class EnemyDeathTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // J26
+    // Enemy deaths
     [Fact]
     public void ShotEnemyFlashesThenDiesIntoItsExplosionAndFallingCorpse()
     {
