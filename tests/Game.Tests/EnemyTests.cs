@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J17-J21: runners, snipers, turrets, flyers and grenade throwers, each built as its scene and
+// Runners, snipers, turrets, flyers and grenade throwers, each built as its scene and
 // prefabs would build it and driven through frames. Difficulty is hard (2), where the enemies'
 // Start keeps the inspector numbers set here.
 public class EnemyTests : GameTest
@@ -162,7 +162,7 @@ public class EnemyTests : GameTest
         }
     }
 
-    // ---------------------------------------------------------------- J17 runners
+    // ---------------------------------------------------------------- runners
 
     [Fact]
     public void RunnersComeOutFromBehindTheSpawnerBecomeEnemiesAndDieIntoCorpses()
@@ -522,7 +522,7 @@ public class EnemyTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---------------------------------------------------------------- J18 snipers
+    // ---------------------------------------------------------------- snipers
 
     static GameObject SniperPrefab()
     {
@@ -703,7 +703,7 @@ public class EnemyTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---------------------------------------------------------------- J19 turrets
+    // ---------------------------------------------------------------- turrets
 
     // The armed turret that a pseudo box turns into (through TurretSpawn's unarmed one).
     static GameObject BoxTurret(GameObject armed)
@@ -1028,7 +1028,7 @@ public class EnemyTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---------------------------------------------------------------- J20 flyers
+    // ---------------------------------------------------------------- flyers
 
     [Fact]
     public void FlyingBotChasesThePlayerAndShootsAtIt()
@@ -1250,7 +1250,7 @@ public class EnemyTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---------------------------------------------------------------- J21 grenades
+    // ---------------------------------------------------------------- grenades
 
     [Fact]
     public void GrenadeThrowerLobsAGrenadeThatBouncesTowardThePlayerAndExplodes()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
 
-// J34 hazards and J35 visual effects, built as their scenes hold them and run through frames.
+// Hazards and visual effects, built as their scenes hold them and run through frames.
 public class HazardEffectTests : GameTest
 {
     static GameObject Make(string name, Transform parent, Vector3 position, params Type[] components)

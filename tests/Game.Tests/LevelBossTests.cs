@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J27-J30: the tank boss, boss 1, the forest heavies and the base walker boss, each fought in a
+// The tank boss, boss 1, the forest heavies and the base walker boss, each fought in a
 // small scene built as its scene file would build it. The bosses' hit boxes are on BossLayer, the
 // layer the player's bullets hit; the enemies' bullets hit layer 0, the player's.
 public class LevelBossTests : GameTest
@@ -151,7 +151,7 @@ public class LevelBossTests : GameTest
         return done();
     }
 
-    // ---- J27 the tank boss ----
+    // ---- the tank boss ----
 
     AI_BOSS_TANK tank;
     MusicController music;
@@ -384,7 +384,7 @@ public class LevelBossTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---- J28 boss 1 ----
+    // ---- boss 1 ----
 
     static readonly string[] Boss1Faces = { "redText", "greenText", "normalText", "smile100_80", "smile80_60", "smile60_40", "smile40_20", "smile20_0", "looseComponent", "happy", "greenGlass", "redGlass", "pain" };
 
@@ -567,7 +567,7 @@ public class LevelBossTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---- J29 the forest heavies ----
+    // ---- the forest heavies ----
 
     [Fact]
     public void RszoFiresItsRocketsCallsRocketsDownOnThePlayerReloadsAndDies()
@@ -801,7 +801,7 @@ public class LevelBossTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---- J30 the base walker boss ----
+    // ---- the base walker boss ----
 
     // The player holds weapon 2 at level 2; the remains read it for the score screen.
     static void ArmPlayer(Health player)

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J15: the forest intro (data/Resources/ForestIntro.xml) started by its PickableTrigger.
+// The forest intro (data/Resources/ForestIntro.xml) started by its PickableTrigger.
 public class ScriptedActionTests : LevelTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J31-J33: the mid-boss laser walls, the shaft boss and the shaft miniboss, each built as its
+// The mid-boss laser walls, the shaft boss and the shaft miniboss, each built as its
 // scene builds it and fought through its phases; then the rules their phase ends rest on.
 public class ShaftBossTests : GameTest
 {
@@ -70,7 +70,7 @@ public class ShaftBossTests : GameTest
         return Prefab(name, typeof(AudioSource), typeof(SelfDestroySound));
     }
 
-    // ---------------------------------------------------------------- J31: the mid-boss lasers
+    // ---------------------------------------------------------------- the mid-boss lasers
 
     static GameObject MidBossLaser(string name, float speed, float destroyAfterX)
     {
@@ -279,7 +279,7 @@ public class ShaftBossTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---------------------------------------------------------------- J32: the shaft boss
+    // ---------------------------------------------------------------- the shaft boss
 
     static BossShaftDangerFlash DangerFlash(string name)
     {
@@ -799,7 +799,7 @@ public class ShaftBossTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // ---------------------------------------------------------------- J33: the shaft miniboss
+    // ---------------------------------------------------------------- the shaft miniboss
 
     sealed class MinibossRoom
     {

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J01-J07: the start screen and its settings, driven through the Start scene.
+// The start screen and its settings, driven through the Start scene.
 public class StartScreenTests : GameTest
 {
     string Ini
