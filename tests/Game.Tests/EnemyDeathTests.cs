@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 // its scene or prefab would be and driven through frames. Difficulty 2 keeps the inspector numbers.
 public class EnemyDeathTests : GameTest
 {
-    const int GroundLayer = 8, EnemyLayer = 16;
+    const int GroundLayer = Scenes.GroundLayer, EnemyLayer = Scenes.EnemyLayer;
 
     public EnemyDeathTests()
     {

@@ -12,7 +12,7 @@ using Object = UnityEngine.Object;
 // layer the player's bullets hit; the enemies' bullets hit layer 0, the player's.
 public class LevelBossTests : GameTest
 {
-    const int BossLayer = 16;
+    const int BossLayer = Scenes.EnemyLayer;
 
     Health player;
 

@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 // scene builds it and fought through its phases; then the rules their phase ends rest on.
 public class ShaftBossTests : GameTest
 {
-    const int PlayerLayer = 9, EnemyLayer = 16;
+    const int PlayerLayer = Scenes.PlayerLayer, EnemyLayer = Scenes.EnemyLayer;
 
     static GameObject Make(string name, Transform parent, float x, float y, params Type[] components)
     {
