@@ -118,7 +118,7 @@ public class HazardEffectTests : GameTest
             // The bridge under the player: plates fall after their timers, blow up on the ground
             // and hurt what stands near.
             BoxCollider2D ground = Make<BoxCollider2D>("Ground", null, new Vector3(0f, -3.5f, 0f));
-            ground.gameObject.layer = 8;
+            ground.gameObject.layer = Scenes.GroundLayer;
             ground.size = new Vector2(30f, 1f);
             ExplosionDamageableAll explosion = Make<ExplosionDamageableAll>("MineExplosion", null, Vector3.zero);
             explosion.radius = 4f;
@@ -134,7 +134,7 @@ public class HazardEffectTests : GameTest
                 plates[i].rgBody.simulated = false;
                 plates[i].boxCollider2D = plates[i].GetComponent<BoxCollider2D>();
                 plates[i].boxCollider2D.isTrigger = true;
-                plates[i].layerMask = 1 << 8;
+                plates[i].layerMask = 1 << Scenes.GroundLayer;
                 plates[i].explosion = explosion.gameObject;
             }
             bridge.plate0 = plates[0];
