@@ -407,7 +407,7 @@ public class LevelTests : LevelTest
         Click("Continue");
         Host.Step(3);
         Assert.Equal("Level_Forest", SceneManager.GetActiveScene().name);
-        Assert.Equal(4, Shooter.currentWeapon);
+        Assert.Equal((int)Statisctic.Weapon.DefaultStick, Shooter.currentWeapon);
         Assert.Equal(1, Shooter.weaponLevel);
     }
 
