@@ -38,10 +38,7 @@ public class CollisionDetonatingBullet : MonoBehaviour {
 
     void Shoot(float _angle, bool mirror) {
         GameObject newObject;
-        Quaternion rot = transform.rotation;
-
-        rot = Quaternion.Euler(0, 0, _angle);
-        newObject = Instantiate(bulletPrefab, transform.position, rot);
+        newObject = Instantiate(bulletPrefab, transform.position, Quaternion.Euler(0, 0, _angle));
 
         // Requires EnemyBulletThick on the prefab; the pieces fly straight at speedOfShrapnel.
         newObject.GetComponent<EnemyBulletThick>().selfGuidedAtSpawn = false;

@@ -27,10 +27,7 @@ public class Shrapnel : MonoBehaviour
 
 	private void Shoot(float _angle)
 	{
-		Quaternion rotation = this.transform.rotation;
-		// The rotation is replaced outright, so the object's own rotation has no effect; angles
-		// are absolute z-degrees.
-		rotation = Quaternion.Euler(0,0,_angle);
-		Instantiate(bulletPrefab, this.transform.position, rotation);
+		// The object's own rotation has no effect; angles are absolute z-degrees.
+		Instantiate(bulletPrefab, this.transform.position, Quaternion.Euler(0,0,_angle));
 	}
 }
